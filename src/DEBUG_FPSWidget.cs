@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class DEBUG_FPSWidget : MonoBehaviour
+{
+	float deltaTime = 0.0f;
+	
+	void Start()
+	{
+		// Turns vsync off so the shown frame rate is not capped at the display refresh.
+		QualitySettings.vSyncCount = 0;
+	}
+
+	
+	void Update()
+	{
+		// Exponential moving average with 10% weight, which smooths the displayed frame time.
+		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+	}
+	
+	void OnGUI()
+	{
+		int w = Screen.width, h = Screen.height;
+		
+		GUIStyle style = new GUIStyle();
+		
+		// Label height is 2% of the screen, font size 4%. For example, on a 1080-pixel screen the
+		// font is 43 px.
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
+		style.alignment = TextAnchor.UpperLeft;
+		style.fontSize = h * 4 / 100;
+		style.normal.textColor = new Color (1.0f, 1.0f, 0.5f, 1.0f);
+		float msec = deltaTime * 1000.0f;
+		float fps = 1.0f / deltaTime;
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+
+		GUI.Label(rect, text, style);
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Pickable with the base pickup behaviour.
+/// </summary>
+public class PartEndPickable : Pickable {
+	
+	public override void ApplyPickableEffect()
+	{
+		base.ApplyPickableEffect();
+
+	}
+
+}
