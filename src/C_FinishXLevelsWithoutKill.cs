@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using I2.Loc;
 
 /// <summary>
 /// Counts finished levels in a row with no enemy killed; any kill drops the streak back to zero.

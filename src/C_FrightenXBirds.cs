@@ -1,5 +1,4 @@
 using System;
-using I2.Loc;
 
 /// <summary>
 /// Wins after nbBirdToWin BIRD_FRIGHTENED events have been counted.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using I2.Loc;
 
 /// <summary>
 /// Only kills the event marks as made from hiding count toward the goal.

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using I2.Loc;
 
 /// <summary>
 /// Only kills the event marks as made while dashing count toward the goal.

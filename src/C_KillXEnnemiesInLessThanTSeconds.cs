@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using I2.Loc;
 
 /// <summary>
 /// Wins when nbEnemiesToKillToWin kills fall inside a sliding window of timeOffset seconds.

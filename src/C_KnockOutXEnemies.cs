@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using I2.Loc;
 
 /// <summary>
 /// Every KILL_ENEMY event counts, however the enemy was taken down.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using I2.Loc;
 
 /// <summary>
 /// Each MOVE event counts as one step.

@@ -1,5 +1,4 @@
 using System;
-using I2.Loc;
 
 /// <summary>
 /// Each PICKUP_CHEST event counts as one chest.

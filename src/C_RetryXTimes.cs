@@ -1,5 +1,4 @@
 using System;
-using I2.Loc;
 
 /// <summary>
 /// Counts level starts, so first plays and retries count alike.

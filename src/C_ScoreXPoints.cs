@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using I2.Loc;
 
 /// <summary>
 /// Adds up points_scored from every SCORE event until the total reaches the goal.

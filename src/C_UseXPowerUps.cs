@@ -1,5 +1,4 @@
 using System;
-using I2.Loc;
 
 /// <summary>
 /// Each USE_POWER_UP event counts as one use.

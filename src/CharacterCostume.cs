@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Security;
 
 /// <summary>
 /// One colour scheme; alpha is forced to 1 so the colours are always opaque.

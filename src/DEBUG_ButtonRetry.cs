@@ -9,7 +9,7 @@ public class DEBUG_ButtonRetry : MonoBehaviour {
 	public void Action()
 	{
 		LeanTween.cancelAll ();
-		UIGameplayController.Instance.ShowScreen (UIGameplayController.Screen.GAMEOVER, loadlevel);
+		UIGameplayController.Instance.ShowScreen (UiScreenId.GAMEOVER, loadlevel);
 	}
 	
 	protected void loadlevel()

@@ -1,4 +1,3 @@
-using BraneLor;
 using UnityEngine;
 
 /// <inheritdoc />
@@ -15,7 +14,7 @@ public class DEBUG_KeyboardShortcuts : MonoBehaviour
 	    
         // pressed is never set to true, so Escape always opens the quit screen.
         if (Input.GetKeyDown(KeyCode.Escape) && !pressed){
-            UIGameplayController.Instance.ShowScreen(Screen.Quit);
+            UIGameplayController.Instance.ShowScreen(UiScreenId.QUIT);
             return;
         }
 	    if (Input.GetKeyDown(KeyCode.L)) {

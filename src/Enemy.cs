@@ -424,7 +424,7 @@ public class Enemy : MovableObject
 
         switch (interaction.ActorType)
         {
-            case InteractionActor.PLAYER:
+            case ActorType.PLAYER:
                 this.TryKill();
                 break;
             default:
@@ -441,7 +441,7 @@ public class Enemy : MovableObject
 
         switch (interaction.ActorType)
         {
-            case InteractionActor.PLAYER:
+            case ActorType.PLAYER:
                 this.TryKill();
                 break;
             default:

@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour {
 
 	public void StartSession(){
 		CurrentSession.StartSession();
-		UIGameplayController.Instance.ShowScreen (1);
+		UIGameplayController.Instance.ShowScreen (UiScreenId.IN_GAME);
 		EventManager.Instance.FireEvent(EventType.LEVEL_START);
 	}
 
@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour {
 
 	public void Pause(){
 		Debug.Log ("TODO : Pause");
-		UIGameplayController.Instance.ShowScreen (10);
+		UIGameplayController.Instance.ShowScreen (UiScreenId.PAUSE);
 		EventManager.Instance.FireEvent(EventType.PAUSE_GAME);
 	}
 
@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour {
 		currentResult.CompletedNoKill = completedNoKill;
 		currentResult.CompletionTime = CurrentSession.TotalTime;
 
-		UIGameplayController.Instance.ShowScreen (5);
+		UIGameplayController.Instance.ShowScreen (UiScreenId.PSM_MISSION_COMPLETED);
 		PanelSuccessMission.Instance.SetMissionAndDisplayissionInformations (currentMission, currentResult);
 
 		Debug.Log ("ABout to save score with missionId : " + currentResult.MissionUniqueId);
@@ -176,7 +176,7 @@ public class GameManager : MonoBehaviour {
 						{ "LastSection", finalSection.name}
 					});
 
-				UIGameplayController.Instance.ShowScreen (14);
+				UIGameplayController.Instance.ShowScreen (UiScreenId.CONTINUE);
 				PanelContinue.Instance.StartCountDown ();
 				Debug.LogError ("Showing continue");
 
@@ -210,7 +210,7 @@ public class GameManager : MonoBehaviour {
 
 			ScreenShotFrameGO.transform.localScale = Vector3.zero;
 
-			UIGameplayController.Instance.ShowScreen (2, displayFirstWidget);
+			UIGameplayController.Instance.ShowScreen (UiScreenId.GAMEOVER, displayFirstWidget);
 
 			// Prepare for social score report.
 			// Save session score as new record to report to leaderboard
@@ -255,7 +255,7 @@ public class GameManager : MonoBehaviour {
 				});
 
 			FXManager.Instance.HideFeedbackText ();
-			UIGameplayController.Instance.ShowScreen (9);
+			UIGameplayController.Instance.ShowScreen (UiScreenId.TUTO_GAMEOVER);
 
 		}
 

@@ -288,14 +288,14 @@ public class PanelCharacterSelect : Panel {
             m_UseACodeField.interactable = true;
 
             if (GameConstants.RewardCodeIsUnlockable(v.reward)) {
-                UIGameplayController.Instance.ShowScreen((int)TypeOfScreen.PARCHMENT);
+                UIGameplayController.Instance.ShowScreen(UiScreenId.PARCHMENT);
 			    PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(v.reward)));
 			    UserCollection.Instance.AddItemToCollection(v.reward);
                 // A code is marked as used only after a reward has actually been granted.
                 UserCollection.Instance.CodeHasBeenUsed(lastUsedCode);
             }
             else if ( GameConstants.GetRewardOrbAmount( v.reward ) > 0) {
-                UIGameplayController.Instance.ShowScreen((int)TypeOfScreen.PARCHMENT);
+                UIGameplayController.Instance.ShowScreen(UiScreenId.PARCHMENT);
                 PanelLottery.Instance.ShowParchment(new Reward(GameConstants.GetRewardOrbAmount(v.reward)));
                 UserCollection.Instance.CodeHasBeenUsed(lastUsedCode);
             }

@@ -88,7 +88,7 @@ public class PanelCostumeReward : MonoBehaviour {
 		});
 
 		// Coming through screen 6 returns two screens back, otherwise one.
-		if(UIGameplayController.Instance.LastDisplayedScreens.Contains(6))
+		if(UIGameplayController.Instance.LastDisplayedScreens.Contains(UiScreenId.CHARACTER_SELECT))
 		{
 			UIGameplayController.Instance.ShowPreviousScreen(2);
 		}

@@ -24,7 +24,7 @@ public class PanelPowerUpShop : Panel {
 
         Button_SpecialOfferPowerUp.OfferPowerUpType = type;
 
-        UIGameplayController.Instance.ShowScreen((int)TypeOfScreen.SPECIALOFFER_POWERUP);
+        UIGameplayController.Instance.ShowScreen(UiScreenId.SPECIALOFFER_POWERUP);
 
         
     }

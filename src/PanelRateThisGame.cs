@@ -41,7 +41,7 @@ public class PanelRateThisGame : Panel
     protected void OpenStoreRating()
     {
         Application.OpenURL("market://details?id=com.zenranex.RogueNinja");
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)TypeOfScreen.PARCHMENT_AFTER_RATING_CONFIRMED)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UiScreenId.PARCHMENT_AFTER_RATING_CONFIRMED)
         {
             UIGameplayController.Instance.ShowPreviousScreen();
         }
@@ -51,7 +51,7 @@ public class PanelRateThisGame : Panel
     {
         // Subject and body go into the mailto link without URL encoding.
         Application.OpenURL("mailto:" + mailto + "?subject=" + subject + "&body=" + body);
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)TypeOfScreen.PARCHMENT_AFTER_RATING_CONFIRMED)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UiScreenId.PARCHMENT_AFTER_RATING_CONFIRMED)
         {
             UIGameplayController.Instance.ShowPreviousScreen();
         }
@@ -61,7 +61,7 @@ public class PanelRateThisGame : Panel
 	{
         UserIntel.Instance.PlayerRatedGame();
 
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)TypeOfScreen.PARCHMENT_AFTER_RATING_CONFIRMED)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UiScreenId.PARCHMENT_AFTER_RATING_CONFIRMED)
         {
             UIGameplayController.Instance.ShowPreviousScreen();
         }
@@ -74,7 +74,7 @@ public class PanelRateThisGame : Panel
 	{
 		UserIntel.Instance.AskedRateToday = true;
 
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)TypeOfScreen.PARCHMENT_AFTER_RATING_CONFIRMED)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UiScreenId.PARCHMENT_AFTER_RATING_CONFIRMED)
         {
             UIGameplayController.Instance.ShowPreviousScreen();
         }

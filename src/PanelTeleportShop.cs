@@ -41,6 +41,6 @@ public class PanelTeleportShop : Panel
 		}
 
 		Button_SpecialOfferTeleport.OfferPowerUpType = Mathf.Min(type, max);
-		UIGameplayController.Instance.ShowScreen(13);
+		UIGameplayController.Instance.ShowScreen(UiScreenId.SPECIALOFFER_TELEPORT);
 	}
 }

@@ -83,7 +83,7 @@ public class TargetAbility : SpecialAbility {
         gameObject.SetActive(false);
     }
 
-    public void CancelAbility() {
+    public override void CancelAbility() {
         DisableAimingMode ();
     }
 

@@ -14,7 +14,7 @@ public class Trap_AlertEnemies : Trap {
         m_TrapActive = false;
         SoundManager.Instance.Play(m_TrapSoundEffect);
 
-        ScoreTimer myTimer = new ScoreTimer();
+        MovementTimer myTimer = new MovementTimer();
         // The alert lasts 15 regardless of ScoreDuration.
         myTimer.Init(15, StopAlert);
     }

@@ -14,7 +14,7 @@ public class Trap_Confusion : Trap {
         FXManager.Instance.PlayFeedbackText("TRIGGERED TRAP!");
         PlayerControl.Instance.StartConfusion();
 
-        ScoreTimer myTimer = new ScoreTimer();
+        MovementTimer myTimer = new MovementTimer();
         myTimer.Init(ScoreDuration, PlayerControl.Instance.StopConfusion);
 
         // Gas particles are placed at the trap's x and z at a fixed height of -2.5.

@@ -20,7 +20,7 @@ public class Trap_SlowDown : Trap {
         m_TrapActive = false;
         SoundManager.Instance.Play(m_TrapSoundEffect);
 
-        ScoreTimer myTimer = new ScoreTimer();
+        MovementTimer myTimer = new MovementTimer();
         myTimer.Init(ScoreDuration, PlayerControl.Instance.StopSlowDown);
     }
 }

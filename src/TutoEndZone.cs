@@ -29,7 +29,7 @@ public class TutoEndZone : MonoBehaviour
     // Show the next level indicator screen before loading the next level
     public void loadNextLevel()
     {
-        UIGameplayController.Instance.ShowScreen(12, loadlevel);
+        UIGameplayController.Instance.ShowScreen(UiScreenId.LOADING, loadlevel);
     }
     protected void loadlevel()
     {

@@ -36,6 +36,6 @@ public class button_ShowMissionSelect : MonoBehaviour
 		PanelMissionSelect.Instance.PackToDisplay = MapManager.Instance.AllMissionsPack;
 		PanelMissionSelect.Instance.DisplayPackInformationsAndMissions();
 
-		UIGameplayController.Instance.ShowScreen(4);
+		UIGameplayController.Instance.ShowScreen(UiScreenId.MISSION_SELECT_MENU);
 	}
 }

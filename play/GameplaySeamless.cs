@@ -1,0 +1,9 @@
+/// <summary>
+/// The scene "Gameplay_Seamless" (endless mode). Empty for now.
+/// </summary>
+public static class GameplaySeamless
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of special ability.
+/// </summary>
+public enum AbilityType
+{
+	TARGET
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Visual theme of a map section.
+/// </summary>
+public enum MapThemes
+{
+	NORMAL,
+	NIGHT,
+	SNOW,
+	MYSTIC
+}

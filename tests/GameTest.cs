@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: each test gets a fresh data folder and the scenes play/ registers. A test may write
+/// PlayerPrefs (or the data folder) before Launch() loads the entry scene, then drives the game with
+/// Do(commands), which returns what was printed (game logs and "look").
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Restart();
+	}
+
+	/// <summary>
+	/// As a new launch on the same data folder: Host.Reset (PlayerPrefs reread from the folder), scenes registered.
+	/// </summary>
+	protected void Restart()
+	{
+		Host.Reset(DataPath, 0);
+		Scenes.Register();
+	}
+
+	protected void Launch()
+	{
+		Host.LoadScene(Scenes.Entry);
+	}
+
+	protected string Do(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			foreach (string command in commands)
+				Driver.Execute(command);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(DataPath))
+			Directory.Delete(DataPath, true);
+	}
+}
