@@ -1,9 +1,10 @@
 /// <summary>
-/// The scene "Gameplay_Seamless" (endless mode). Empty for now.
+/// The scene "Gameplay_Seamless": the endless mode.
 /// </summary>
 public static class GameplaySeamless
 {
 	public static void Build()
 	{
+		GameplayScene.Build(false);
 	}
 }

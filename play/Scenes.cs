@@ -13,6 +13,7 @@ public static class Scenes
 		Host.RegisterScene(Entry, BuildEntry);
 		Host.RegisterScene("Gameplay_Mission", GameplayMission.Build);
 		Host.RegisterScene("Gameplay_Seamless", GameplaySeamless.Build);
+		GameplayScene.RegisterPrefabs();
 	}
 
 	/// <summary>

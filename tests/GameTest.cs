@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,8 +26,34 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected void Restart()
 	{
+		ResetGameStatics();
 		Host.Reset(DataPath, 0);
 		Scenes.Register();
+	}
+
+	static List<KeyValuePair<FieldInfo, object>> s_Statics;
+
+	/// <summary>
+	/// A new process starts with the game's static fields as initialised: puts back their first values (events emptied).
+	/// </summary>
+	static void ResetGameStatics()
+	{
+		if (s_Statics == null)
+		{
+			s_Statics = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+			{
+				if (type.ContainsGenericParameters)
+					continue;
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!field.IsLiteral && !field.IsInitOnly)
+						s_Statics.Add(new KeyValuePair<FieldInfo, object>(field, field.GetValue(null)));
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in s_Statics)
+			s.Key.SetValue(null, s.Value);
 	}
 
 	protected void Launch()

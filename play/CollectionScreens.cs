@@ -1,0 +1,9 @@
+/// <summary>
+/// TODO
+/// </summary>
+public static class CollectionScreens
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// TODO
+/// </summary>
+public static class DebugTools
+{
+	public static void Build()
+	{
+	}
+}

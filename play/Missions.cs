@@ -1,0 +1,13 @@
+/// <summary>
+/// TODO
+/// </summary>
+public static class Missions
+{
+	public static void RegisterPrefabs()
+	{
+	}
+
+	public static void Build()
+	{
+	}
+}

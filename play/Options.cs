@@ -1,0 +1,9 @@
+/// <summary>
+/// TODO
+/// </summary>
+public static class Options
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// TODO
+/// </summary>
+public static class RunEnd
+{
+	public static void Build()
+	{
+	}
+}
