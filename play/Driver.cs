@@ -149,7 +149,23 @@ public static class Driver
 		else if (!button.interactable)
 			Error("button " + name + " is not interactable");
 		else
-			button.onClick.Invoke();
+			Handle(button.onClick.Invoke);
+	}
+
+	/// <summary>
+	/// UI events run from the event system's update: an exception is logged and the game goes on.
+	/// </summary>
+	static void Handle(System.Action uiEvent)
+	{
+		try
+		{
+			uiEvent();
+		}
+		catch (Exception e)
+		{
+			Debug.LogError(e.GetType().FullName + ": " + e.Message + " (in a UI event)");
+			Console.Error.WriteLine(e.ToString());
+		}
 	}
 
 	static void Enter(string name, string text)
@@ -162,7 +178,7 @@ public static class Driver
 		else
 		{
 			field.text = text;
-			field.onEndEdit.Invoke(text);
+			Handle(() => field.onEndEdit.Invoke(text));
 		}
 	}
 
@@ -173,5 +189,7 @@ public static class Driver
 			Console.WriteLine("screen: " + UIGameplayController.Instance.CurrentlyDisplayedScreen);
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
 			Console.WriteLine(text.gameObject.name + ": " + (text.text ?? "").Replace("\n", "\\n"));
+		foreach (string label in GUI.LastLabels)
+			Console.WriteLine("gui: " + label);
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// This tints the button and swaps its material only when the money exceeds the parchment price at
+/// This tints the button and swaps its material only when the money reaches the parchment price at
 /// Start.
 /// </summary>
 public class Button_ChangeMaterialIfEnoughMoney : MonoBehaviour
@@ -12,7 +12,7 @@ public class Button_ChangeMaterialIfEnoughMoney : MonoBehaviour
     Color DefaultColor;
     void Start()
     {
-        if(UserCollection.Instance.CurrentMoney > GameConstants.ParchmentPrice)
+        if(UserCollection.Instance.CurrentMoney >= GameConstants.ParchmentPrice)
         {
             GetComponent<Image>().color = Color.white;
             GetComponent<Image>().material = ImageMaterial;

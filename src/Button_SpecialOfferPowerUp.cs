@@ -117,8 +117,8 @@ public class Button_SpecialOfferPowerUp : MonoBehaviour
         PowerUpManager.Instance.StorePowerUp(usedPU);
         SoundManager.Instance.Play(SoundManager.Instance.PowerUpSound);
         ShopEntrancePlaceHolder.LastEnteredShop.Close();
-        // This returns from the mission-complete screen after the offer is collected.
-        if(UIGameplayController.Instance.CurrentlyDisplayedScreen == UiScreenId.PSM_MISSION_COMPLETED)
+        // This returns from the offer screen after the offer is collected.
+        if(UIGameplayController.Instance.CurrentlyDisplayedScreen == UiScreenId.SPECIALOFFER_POWERUP)
         {
             UIGameplayController.Instance.ShowPreviousScreen();
         }

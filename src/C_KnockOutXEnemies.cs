@@ -16,7 +16,7 @@ public class C_KnockOutXEnemies : Challenge
         "Attaque X ennemis",
         "atacar X enemigos",
         "Attaccare X nemici",
-        "Angriff x feinde"
+        "Angriff X feinde"
     );
     // ---------- ---------- ----------
 
@@ -60,7 +60,7 @@ public class C_KnockOutXEnemies : Challenge
         get
         {
             string translation = m_DescriptionLocalized.Descriptions[LanguageManager.CurrentLanguage];
-            // The German text must keep a capital X for the number to be filled in.
+            // Each language marks the number with a capital X.
             return translation.Replace("X", nbEnemiesTokill.ToString());
         }
     }

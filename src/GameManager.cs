@@ -57,7 +57,7 @@ public class GameManager : MonoBehaviour {
 
 	public void AddScore(int scoreToAdd){
 		CurrentSession.AddScore(scoreToAdd);
-		EventManager.Instance.FireEvent (EventType.SCORE_POINTS, new Hashtable () {
+		EventManager.Instance.FireEvent (EventType.SCORE, new Hashtable () {
 			{"point_scored", scoreToAdd},
 			{"new_score", CurrentSession.Score},
 		});

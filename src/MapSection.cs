@@ -280,9 +280,8 @@ public class MapSection : Snappable
 				Vector3 gridCoordinates = new Vector3 (f.x, f.y, f.z - (int)GlobalMapOffset / GridElement.CaseScale.z);
 
 
-				// Cells are skipped when z > SectionLength, but z == SectionLength still passes
-				// and would index one row past the end; negative z is not filtered either.
-				if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z > this.SectionLength)
+				// Cells at or past SectionLength are skipped; negative z is not filtered.
+				if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z >= this.SectionLength)
 				{
 					continue;
 				}
@@ -316,7 +315,7 @@ public class MapSection : Snappable
 			Vector3 gridCoordinates = breakable.CurrentGridCase;
 			gridCoordinates.z -= (int)GlobalMapOffset / GridElement.CaseScale.z;
 
-			if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z > this.SectionLength)
+			if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z >= this.SectionLength)
 			{
 				continue;
 			}

@@ -115,12 +115,12 @@ public class MapSectionCollection : ScriptableObject
 
     /// <summary>
     /// Resets the counters and buckets sections by difficulty; null entries are skipped.
-    /// lastShopSection is not reset here.
     /// </summary>
     public void InitSpawnPattern()
     {
         spawnedSections = 0;
         lastSpawned = null;
+        lastShopSection = 0;
         EASY.Clear();
         MEDIUM.Clear();
         HARD.Clear();

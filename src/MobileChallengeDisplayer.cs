@@ -52,9 +52,7 @@ public class MobileChallengeDisplayer : MonoBehaviour
 		LeanTween.moveLocalX(m_ChallengeDisplayer.gameObject, 0.0f, 0.15f).setOnComplete((System.Object w) =>
 		{
 			m_ChallengeDisplayer.TryObtainReward();
-			// Invoke runs a method by name on this component, so a method named HideChallenge must
-			// exist here.
-			Invoke("HideChallenge", 2f);
+			Invoke("HideWidget", 2f);
 		});
 	}
 }

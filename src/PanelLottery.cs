@@ -71,10 +71,10 @@ public class PanelLottery : Panel {
 
 			string uniqueId = reward.unlockable.unlockableUniqueId;
 
-			// Colour rewards use ids of the form "<costume>_..."; the part before the first
-			// underscore names the costume.
+			// Colour rewards use ids of the form "<costume>_colorScheme_<n>"; the part before
+			// "_colorScheme_" names the costume.
 			if(uniqueId.Contains("colorScheme")) {
-				string costumeType = uniqueId.Split('_')[0];
+				string costumeType = uniqueId.Substring(0, uniqueId.IndexOf("_colorScheme_"));
 				Debug.LogWarning("Costume Color : " + costumeType);
 				costumePanel.ShowCostume(costumeType, uniqueId);
 				SetCostumeName("New color for:\n" + costumeType);

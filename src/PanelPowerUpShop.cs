@@ -23,6 +23,7 @@ public class PanelPowerUpShop : Panel {
         }
 
         Button_SpecialOfferPowerUp.OfferPowerUpType = type;
+        Button_SpecialOfferPowerUp.Instance.UpdateOffer();
 
         UIGameplayController.Instance.ShowScreen(UiScreenId.SPECIALOFFER_POWERUP);
 

@@ -41,6 +41,7 @@ public class PanelTeleportShop : Panel
 		}
 
 		Button_SpecialOfferTeleport.OfferPowerUpType = Mathf.Min(type, max);
+		Button_SpecialOfferTeleport.Instance.UpdateOffer();
 		UIGameplayController.Instance.ShowScreen(UiScreenId.SPECIALOFFER_TELEPORT);
 	}
 }

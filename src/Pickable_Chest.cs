@@ -27,7 +27,7 @@ public class Pickable_Chest : Pickable {
 		else
 		{
 			// World z is turned into a grid index to find the section this chest sits in.
-			m_MapSection = MapManager.Instance.GetMapSectionForZ(Mathf.RoundToInt(currentPos.z * GridElement.CaseScaleInv.z));
+			m_MapSection = MapManager.Instance.GetMapSectionForZ(Mathf.RoundToInt(transform.position.z * GridElement.CaseScaleInv.z));
 			OrbsInChest = SetOrbCountFromDifficulty(m_MapSection);
 		}
 

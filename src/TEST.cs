@@ -125,7 +125,7 @@ public class TEST : MonoBehaviour {
 			// Local counter only; the game session score is not changed, so new_score counts just
 			// these presses.
 			score += 10;
-			EventManager.Instance.FireEvent(EventType.SCORE_POINTS, new Hashtable () 
+			EventManager.Instance.FireEvent(EventType.SCORE, new Hashtable () 
 				{
 					{"point_scored", 10},
 					{"new_score", score},

@@ -19,4 +19,14 @@ public class TeleportEndPoint : Snappable {
            InstanceHARD = this;
         }
     }
+
+    /// <summary>
+    /// The player reaching the start of a difficulty records it: it shows the teleport entrance
+    /// and unlocks the HARD teleport.
+    /// </summary>
+    void OnTriggerEnter(Collider other) {
+        if (other.CompareTag("Player")) {
+            PlayerPrefs.SetInt(DifficultyEndPoint == SectionType.MEDIUM ? "Reached_Medium" : "Reached_Hard", 1);
+        }
+    }
 }
