@@ -56,6 +56,16 @@ public abstract class GameTest : IDisposable
 			s.Key.SetValue(null, s.Value);
 	}
 
+	/// <summary>
+	/// Only World's plain sections (Plain, River Start, River, River End of each difficulty) are drawn after the
+	/// scene's first one, so no guard or trap of another part lies on the way. After Restart, before Launch.
+	/// </summary>
+	protected static void PlainSectionsOnly()
+	{
+		string[] plain = { " Plain", " River Start", " River", " River End" };
+		World.Collection.Sections.RemoveAll(s => !Array.Exists(plain, p => s.name == s.m_SectionType + p));
+	}
+
 	protected void Launch()
 	{
 		Host.LoadScene(Scenes.Entry);

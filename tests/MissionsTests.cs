@@ -53,8 +53,9 @@ public class MissionsTests : GameTest
 	public void TutorialEndPaysNothingOnceTutoDone()
 	{
 		Launch();
+		Assert.Contains("feedbackText: HOW TO PLAY\n", Do("wait 1", "look")); // routed to the tutorial before TutoDone is set
 		PlayerPrefs.SetInt("TutoDone", 1);
-		string seen = Do(Then("wait 1", "click Play", "wait 1", "swipe right", "wait 0.3", Up(17), "wait 2", "look"));
+		string seen = Do(Then("click Play", "wait 1", "swipe right", "wait 0.3", Up(17), "wait 2", "look"));
 		Assert.Contains("scene: Gameplay_Seamless\n", seen);
 		Assert.Contains("Money: 0\n", seen);
 	}

@@ -8,13 +8,14 @@ using Xunit;
 public class ScreenRulesTests : GameTest
 {
 	/// <summary>
-	/// An endless run started from the main menu on the given first section; the player on its case (0, 3).
+	/// An endless run started from the main menu on the given first section, then World's plain ones; the player on its case (0, 3).
 	/// </summary>
 	void StartRun(System.Func<MapSection> first)
 	{
 		PlayerPrefs.SetInt("TutoDone", 1);
 		PlayerPrefs.Save();
 		Restart();
+		PlainSectionsOnly();
 		if (first != null)
 			World.StartSection = first();
 		Launch();

@@ -23,13 +23,12 @@ public class ShopsTests : GameTest
 	}
 
 	/// <summary>
-	/// Only World's plain EASY sections are drawn (no dangers on the way up the middle column), and a shop as soon
+	/// Only World's plain sections are drawn (no dangers on the way up the middle column), and a shop as soon
 	/// as the rule allows (the 7th section drawn). Set before Launch.
 	/// </summary>
 	static void PlainSectionsAndShops()
 	{
-		string[] plain = { "EASY Plain", "EASY River Start", "EASY River", "EASY River End" };
-		World.Collection.Sections.RemoveAll(s => System.Array.IndexOf(plain, s.name) < 0);
+		PlainSectionsOnly();
 		GameConstants.ShopPercentage = 100;
 	}
 

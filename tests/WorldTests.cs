@@ -36,7 +36,7 @@ public class WorldTests : GameTest
 	[Fact]
 	public void Job2_SectionsSpawnAheadAndTheThemeFollowsTheDifficulty()
 	{
-		StartRun(() => { GameConstants.SectionCountEASY = 1; GameConstants.ShopPercentage = 0; });
+		StartRun(() => { PlainSectionsOnly(); GameConstants.SectionCountEASY = 1; GameConstants.ShopPercentage = 0; });
 		Assert.Equal(6, Sections().Length); // the Start Section and five spawned
 		Assert.Equal("Transition to MEDIUM", Sections()[2]);
 		Assert.All(MapManager.Instance.EntireMap.Skip(2), s => Assert.Equal(SectionType.MEDIUM, s.m_SectionType));
