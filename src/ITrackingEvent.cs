@@ -1,13 +1,7 @@
 /// <summary>
-/// Payload access of an event: keyed data that can be written, tested and read back.
+/// Implemented by TrackingEvent; callers use TrackingEvent itself, so the interface declares
+/// nothing.
 /// </summary>
 public interface ITrackingEvent
 {
-	TrackingEvent SetData(string key, System.Object value);
-
-	bool ContainsData(string key);
-
-	System.Object GetData(string key);
-
-	T GetData<T>(string key);
 }

@@ -1,9 +1,7 @@
 /// <summary>
-/// What a reward gives: money (orbs) or an unlockable item.
+/// The kind of a lottery reward; UNDEFINED until one is drawn.
 /// </summary>
 public enum RewardType
 {
-	UNDEFINED,
-	MONEY,
-	UNLOCKABLE
+	UNDEFINED
 }

@@ -6,9 +6,9 @@ using System.Text;
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+	public enum AnalyticsResult { Ok }
 
-	public enum Gender { Male, Female, Unknown }
+	public enum Gender { Unknown }
 
 	public static class Analytics
 	{

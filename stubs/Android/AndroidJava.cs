@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine.AndroidJavaObject and UnityEngine.AndroidJavaClass: each call logged, default results (a blank Java object where one is asked for).
-using System;
-
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string className;
 
@@ -39,10 +37,6 @@ namespace UnityEngine
 		{
 			Debug.Log("AndroidJava: static " + className + "." + fieldName);
 			return Default<FieldType>(className + "." + fieldName);
-		}
-
-		public void Dispose()
-		{
 		}
 
 		public override string ToString() { return className; }

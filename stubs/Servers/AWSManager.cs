@@ -15,18 +15,10 @@ public class AWSManager
 
 	public static AWSManager Instance = new AWSManager();
 
-	static string storageFolder;
-
-	static AWSManager()
-	{
-		Host.Resetting += () => storageFolder = null;
-	}
-
-	// Setting: the folder holding the stored objects; default "storage" in the data folder, back to it on Host.Reset.
+	// The folder holding the stored objects: "storage" in the data folder.
 	public static string StorageFolder
 	{
-		get { return storageFolder ?? Path.Combine(Application.persistentDataPath, "storage"); }
-		set { storageFolder = value; }
+		get { return Path.Combine(Application.persistentDataPath, "storage"); }
 	}
 
 	public void GetObjectFromS3(string key, Action<string> callback)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems (UIBehaviour, EventSystem): the current event system and its selected object.
+// Stand-in for UnityEngine.EventSystems (UIBehaviour, EventSystem): the current event system and its selected object (none: nothing is drawn or touched).
 namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
@@ -9,11 +9,7 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 
-		GameObject selected;
-
-		public GameObject currentSelectedGameObject { get { return selected; } }
-
-		public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
+		public GameObject currentSelectedGameObject { get { return null; } }
 
 		void OnEnable() { current = this; }
 

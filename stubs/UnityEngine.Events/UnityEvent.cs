@@ -8,7 +8,6 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
-		public abstract void RemoveAllListeners();
 	}
 
 	public class UnityEvent : UnityEventBase
@@ -16,8 +15,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public override void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke()
 		{
@@ -31,8 +28,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public override void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{

@@ -41,7 +41,7 @@ namespace UnityEngine.UI
 
 		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 	}
 
 	public class InputField : Selectable
@@ -54,7 +54,7 @@ namespace UnityEngine.UI
 		SubmitEvent m_OnEndEdit = new SubmitEvent();
 
 		public string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
-		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
+		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } }
 	}
 
 	public class ScrollRect : UIBehaviour

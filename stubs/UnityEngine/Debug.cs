@@ -63,23 +63,5 @@ namespace UnityEngine
 		}
 
 		public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			if (obj == null) return "";
-			JsonSerializerOptions o = new JsonSerializerOptions(s_Options);
-			o.WriteIndented = prettyPrint;
-			return JsonSerializer.Serialize(obj, obj.GetType(), o);
-		}
-
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			object fresh = FromJson(json, objectToOverwrite.GetType());
-			if (fresh == null) return;
-			JsonDocument doc = JsonDocument.Parse(json);
-			for (Type t = objectToOverwrite.GetType(); t != null && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (Cloner.IsSerializedField(f) && doc.RootElement.TryGetProperty(f.Name, out _))
-						f.SetValue(objectToOverwrite, f.GetValue(fresh));
-		}
 	}
 }

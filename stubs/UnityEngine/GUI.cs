@@ -6,8 +6,7 @@ namespace UnityEngine
 {
 	public enum TextAnchor
 	{
-		UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5,
-		LowerLeft = 6, LowerCenter = 7, LowerRight = 8,
+		UpperLeft = 0,
 	}
 
 	public class GUIStyleState
@@ -17,7 +16,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public GUIStyleState normal { get; set; } = new GUIStyleState();
+		public GUIStyleState normal { get; } = new GUIStyleState();
 		public TextAnchor alignment { get; set; }
 		public int fontSize { get; set; }
 	}

@@ -32,7 +32,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
@@ -64,7 +63,7 @@ namespace UnityEngine
 			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				RequireComponent r = (RequireComponent)a;
-				foreach (Type req in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+				foreach (Type req in new Type[] { r.m_Type0, r.m_Type1 })
 					if (req != null && GetComponent(req) == null) AddComponent(req);
 			}
 			Component c = AddComponentInternal(componentType);
@@ -157,17 +156,6 @@ namespace UnityEngine
 			foreach (Transform child in go.m_Transform.m_Children)
 				if (Collect<T>(child.m_GameObject, includeInactive, r, firstOnly) && firstOnly) return true;
 			return false;
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-			{
-				if (!t.m_GameObject.activeInHierarchy) continue;
-				T c = t.m_GameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
 		}
 
 		// ---- finding ----

@@ -36,7 +36,6 @@ namespace UnityEngine
 		static HashSet<long> s_Overlaps = new HashSet<long>();
 		static string s_PendingScene;
 		static long s_InvokeSeq;
-		static bool s_InFrame;
 		static bool s_FocusSent;
 		internal static int s_AssetDepth;
 		internal static int s_DeferDepth;
@@ -58,7 +57,6 @@ namespace UnityEngine
 			s_Prefabs.Clear();
 			s_Overlaps.Clear();
 			s_PendingScene = null;
-			s_InFrame = false;
 			s_FocusSent = false;
 			s_AssetDepth = 0;
 			s_DeferDepth = 0;
@@ -107,51 +105,46 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			s_InFrame = true;
-			try
-			{
-				Time.Advance(FrameStep);
-				Input.BeginFrame();
+			Time.Advance(FrameStep);
+			Input.BeginFrame();
 
-				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-					if (!mb.m_Started && mb.m_Awoken && Runs(mb))
-					{
-						mb.m_Started = true;
-						mb.SendMessageInternal("Start");
-					}
-				if (!s_FocusSent)
+			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+				if (!mb.m_Started && mb.m_Awoken && Runs(mb))
 				{
-					s_FocusSent = true;
-					foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-						if (mb.m_Awoken && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) mb.SendMessageInternal("OnApplicationFocus", true, true);
+					mb.m_Started = true;
+					mb.SendMessageInternal("Start");
 				}
+			if (!s_FocusSent)
+			{
+				s_FocusSent = true;
 				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-					if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("Update");
-				// The tween plug-in runs as a behaviour's Update: an exception there is logged and the frame goes on.
-				try { if (TweenStep != null) TweenStep(); }
-				catch (Exception e) { Debug.LogError(e.GetType().FullName + ": " + e.Message + " (in LeanTween.Update)"); Console.Error.WriteLine(e.ToString()); }
-				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-					if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("LateUpdate");
-				RunInvokes();
-				RunTriggers();
-				GUI.LastLabels.Clear();
-				foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-					if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("OnGUI");
-				while (s_PendingDestroy.Count > 0)
-				{
-					Object[] batch = s_PendingDestroy.ToArray();
-					s_PendingDestroy.Clear();
-					foreach (Object o in batch) DestroyNow(o);
-				}
-				Compact();
-				if (s_PendingScene != null)
-				{
-					string scene = s_PendingScene;
-					s_PendingScene = null;
-					LoadScene(scene);
-				}
+					if (mb.m_Awoken && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy) mb.SendMessageInternal("OnApplicationFocus", true, true);
 			}
-			finally { s_InFrame = false; }
+			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+				if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("Update");
+			// The tween plug-in runs as a behaviour's Update: an exception there is logged and the frame goes on.
+			try { if (TweenStep != null) TweenStep(); }
+			catch (Exception e) { Debug.LogError(e.GetType().FullName + ": " + e.Message + " (in LeanTween.Update)"); Console.Error.WriteLine(e.ToString()); }
+			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+				if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("LateUpdate");
+			RunInvokes();
+			RunTriggers();
+			GUI.LastLabels.Clear();
+			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+				if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("OnGUI");
+			while (s_PendingDestroy.Count > 0)
+			{
+				Object[] batch = s_PendingDestroy.ToArray();
+				s_PendingDestroy.Clear();
+				foreach (Object o in batch) DestroyNow(o);
+			}
+			Compact();
+			if (s_PendingScene != null)
+			{
+				string scene = s_PendingScene;
+				s_PendingScene = null;
+				LoadScene(scene);
+			}
 		}
 
 		public static void Run(float seconds)
@@ -166,8 +159,6 @@ namespace UnityEngine
 		{
 			return !mb.m_Destroyed && !mb.m_Pending && mb.m_Enabled && mb.m_GameObject.activeInHierarchy;
 		}
-
-		internal static bool InFrame { get { return s_InFrame; } }
 
 		internal static void RequestScene(string name) { s_PendingScene = name; }
 
@@ -358,13 +349,6 @@ namespace UnityEngine
 		{
 			foreach (InvokeEntry e in s_Invokes)
 				if (e.target == (object)target && (name == null || e.name == name)) e.done = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string name)
-		{
-			foreach (InvokeEntry e in s_Invokes)
-				if (!e.done && e.target == (object)target && (name == null || e.name == name)) return true;
-			return false;
 		}
 
 		static void RunInvokes()

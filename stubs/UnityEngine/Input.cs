@@ -58,9 +58,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
-		Space = 32,
 		Keypad1 = 257,
 		Keypad5 = 261,
 		Keypad7 = 263,

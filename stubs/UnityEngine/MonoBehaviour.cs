@@ -13,9 +13,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Host.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
-		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
 		// ---- engine side ----
 

@@ -20,8 +20,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
 
-		public int GetInstanceID() { return m_InstanceId; }
-
 		static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
 
 		public static bool operator ==(Object x, Object y)

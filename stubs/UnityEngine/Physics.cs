@@ -13,7 +13,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
+		public Vector3 center { get; } = Vector3.zero;
 		public Vector3 size { get; set; } = Vector3.one;
 
 		// world axis-aligned bounds of the rotated, scaled box
@@ -46,8 +46,6 @@ namespace UnityEngine
 					best = d;
 					hit = true;
 					hitInfo.m_Collider = c;
-					hitInfo.m_Distance = d;
-					hitInfo.m_Point = ray.GetPoint(d);
 				}
 			}
 			return hit;
@@ -84,7 +82,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
+		public float fieldOfView { get; } = 60f;
 
 		public static Camera main
 		{

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_Values.Remove(key); }
-		public static void DeleteAll() { s_Values.Clear(); }
 
 		public static int GetInt(string key, int defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }

@@ -38,17 +38,13 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random s_Rng = new System.Random(0);
-		static int s_Seed;
-
 		public static int seed
 		{
-			get { return s_Seed; }
 			set { InitState(value); }
 		}
 
 		public static void InitState(int seed)
 		{
-			s_Seed = seed;
 			s_Rng = new System.Random(seed);
 		}
 

@@ -59,9 +59,6 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
-
 		public Transform Find(string n)
 		{
 			Transform t = this;
@@ -111,8 +108,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
@@ -152,8 +147,8 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 sizeDelta { get; } = new Vector2(100f, 100f);
+		public Vector2 pivot { get; } = new Vector2(0.5f, 0.5f);
 
 		public Rect rect
 		{
