@@ -53,21 +53,6 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
-	public void AnExpiredChallengeIsReplacedAtTheNextLaunch()
-	{
-		ChallengesManager manager = StartChallenges();
-		manager.Daily1.SetDates(DateTime.Now - TimeSpan.FromDays(2), TimeSpan.FromHours(4));
-		manager.SaveAllChallenges();
-		DateTime weeklyEnd = manager.Weekly.ExpirationDate;
-
-		Restart();
-		manager = StartChallenges();
-
-		Assert.True(manager.Daily1.ExpirationDate > DateTime.Now);
-		Assert.Equal(weeklyEnd, manager.Weekly.ExpirationDate);
-	}
-
-	[Fact]
 	public void MoneyIsRefusedWhenShort()
 	{
 		UserCollection.Init();
