@@ -65,19 +65,7 @@ public static class Shops
 	static GameObject Clone()
 	{
 		GameObject go = new GameObject("PLAYER CLONE");
-		PlayerClone clone = go.AddComponent<PlayerClone>();
-		clone.m_Body = Kit.Object("Body", go.transform);
-		clone.m_Costume = Kit.Add<CharacterCostume>("Costume", clone.m_Body.transform);
-		clone.m_Detected = Kit.Object("Detected", go.transform);
-		clone.m_EnemyCostumeGO = Kit.Object("Enemy Costume", go.transform);
-		clone.m_EnemyCostumeGO.SetActive(false);
-		clone.DashPreapareParticleSystem = Kit.Add<ParticleSystem>("Dash Prepare", go.transform);
-		clone.DashReadyParticleSystem = Kit.Add<ParticleSystem>("Dash Ready", go.transform);
-		clone.DashReadyEffects = Kit.Object("Dash Ready Effects", go.transform);
-		clone.DashReadyEffects.SetActive(false);
-		clone.m_DashPrepareSource = go.AddComponent<AudioSource>();
-		clone.GroundWalkingParticleSystem = Kit.Add<ParticleSystem>("Ground Steps", go.transform);
-		clone.WaterWalkingParticleSystem = Kit.Add<ParticleSystem>("Water Steps", go.transform);
+		World.Body(go.AddComponent<PlayerClone>());
 		return go;
 	}
 

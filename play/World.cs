@@ -249,6 +249,27 @@ public static class World
 		}
 	}
 
+	/// <summary>
+	/// The player's body, costume and the effects its moves play (the player and its clone alike).
+	/// </summary>
+	public static T Body<T>(T player) where T : PlayerControl
+	{
+		Transform t = player.transform;
+		player.m_Body = Kit.Object("Body", t);
+		player.m_Costume = Kit.Add<CharacterCostume>("Costume", player.m_Body.transform);
+		player.m_Detected = Kit.Object("Detected", t);
+		player.m_EnemyCostumeGO = Kit.Object("Enemy Costume", t);
+		player.m_EnemyCostumeGO.SetActive(false);
+		player.DashPreapareParticleSystem = Kit.Add<ParticleSystem>("Dash Prepare", t);
+		player.DashReadyParticleSystem = Kit.Add<ParticleSystem>("Dash Ready", t);
+		player.DashReadyEffects = Kit.Object("Dash Ready Effects", t);
+		player.DashReadyEffects.SetActive(false);
+		player.m_DashPrepareSource = player.gameObject.AddComponent<AudioSource>();
+		player.GroundWalkingParticleSystem = Kit.Add<ParticleSystem>("Ground Steps", t);
+		player.WaterWalkingParticleSystem = Kit.Add<ParticleSystem>("Water Steps", t);
+		return player;
+	}
+
 	public static void Build()
 	{
 		Kit.Add<EventManager>("Event Manager", null);
@@ -280,19 +301,7 @@ public static class World
 		p.tag = "Player";
 		p.transform.position = new Vector3(0, 0, 3) * GridElement.CaseScale.z;
 		p.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
-		Player = p.AddComponent<PlayerControl>();
-		Player.m_Body = Kit.Object("Body", p.transform);
-		Player.m_Costume = Kit.Add<CharacterCostume>("Costume", Player.m_Body.transform);
-		Player.m_Detected = Kit.Object("Detected", p.transform);
-		Player.m_EnemyCostumeGO = Kit.Object("Enemy Costume", p.transform);
-		Player.m_EnemyCostumeGO.SetActive(false);
-		Player.DashPreapareParticleSystem = Kit.Add<ParticleSystem>("Dash Prepare", p.transform);
-		Player.DashReadyParticleSystem = Kit.Add<ParticleSystem>("Dash Ready", p.transform);
-		Player.DashReadyEffects = Kit.Object("Dash Ready Effects", p.transform);
-		Player.DashReadyEffects.SetActive(false);
-		Player.m_DashPrepareSource = p.AddComponent<AudioSource>();
-		Player.GroundWalkingParticleSystem = Kit.Add<ParticleSystem>("Ground Steps", p.transform);
-		Player.WaterWalkingParticleSystem = Kit.Add<ParticleSystem>("Water Steps", p.transform);
+		Player = Body(p.AddComponent<PlayerControl>());
 
 		GameObject cam = Kit.Object("Main Camera", null);
 		cam.tag = "MainCamera";
