@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// The world of a gameplay scene (issue 6): the managers, the EventSystem, the player, the camera, the map
 /// with its section collection and plain sections, the theme, the in-game screen and the main menu.
-/// See /work/coord/WORLD.md for how the other parts use it.
+/// Other parts add their sections with Section/Special and place objects with On, Orb and Chest.
 /// </summary>
 public static class World
 {
