@@ -143,13 +143,21 @@ public static class Driver
 
 	static void Click(string name)
 	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.gameObject.name == name);
-		if (button == null)
-			Error("no active button named " + name);
-		else if (!button.interactable)
-			Error("button " + name + " is not interactable");
+		Use<Button>(name, "button", button => button.onClick.Invoke());
+	}
+
+	/// <summary>
+	/// Finds the active control of that type named name and, when it is interactable, uses it as a UI event.
+	/// </summary>
+	static void Use<T>(string name, string kind, Action<T> use) where T : Selectable
+	{
+		T control = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name);
+		if (control == null)
+			Error("no active " + kind + " named " + name);
+		else if (!control.interactable)
+			Error(kind + " " + name + " is not interactable");
 		else
-			Handle(button.onClick.Invoke);
+			Handle(() => use(control));
 	}
 
 	/// <summary>
@@ -163,23 +171,17 @@ public static class Driver
 		}
 		catch (Exception e)
 		{
-			Debug.LogError(e.GetType().FullName + ": " + e.Message + " (in a UI event)");
-			Console.Error.WriteLine(e.ToString());
+			Debug.LogException(e, "a UI event");
 		}
 	}
 
 	static void Enter(string name, string text)
 	{
-		InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.gameObject.name == name);
-		if (field == null)
-			Error("no active input field named " + name);
-		else if (!field.interactable)
-			Error("input field " + name + " is not interactable");
-		else
+		Use<InputField>(name, "input field", field =>
 		{
 			field.text = text;
-			Handle(() => field.onEndEdit.Invoke(text));
-		}
+			field.onEndEdit.Invoke(text);
+		});
 	}
 
 	static void Look()

@@ -325,9 +325,7 @@ public static class World
 
 		SoundManager sound = Kit.Add<AudioSource>("Sound Manager", null).gameObject.AddComponent<SoundManager>();
 		sound.MissionStartSounds.Add(Kit.Clip(2f));
-		foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields())
-			if (f.FieldType == typeof(AudioClip))
-				f.SetValue(sound, Kit.Clip());
+		Placeholders(sound);
 		Kit.Add<AudioSource>("Ambiant Sound", null).gameObject.AddComponent<AmbiantSound>();
 		AudioSource music = Kit.Add<AudioSource>("Background Music", null);
 		music.clip = Kit.Clip(60f);

@@ -14,9 +14,7 @@ public class CollectionTests : GameTest
 	/// </summary>
 	void Start(string json = null)
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		if (json != null)
 			File.WriteAllText(Path.Combine(DataPath, "usrcllctn.json"), json);
 		Launch();

@@ -13,9 +13,7 @@ public class DangersTests : GameTest
 
 	void Begin(Func<MapSection> section, params EventType[] listen)
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		World.StartSection = section();
 		Launch();
 		Do("wait 2", "click Play", "wait 1");

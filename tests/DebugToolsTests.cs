@@ -10,9 +10,7 @@ public class DebugToolsTests : GameTest
 	[Fact]
 	public void DebugToolsWorkInTheScene()
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		Launch();
 		Do("wait 0.03");
 		Object.FindObjectOfType<DEBUG_ThemeEnforcer>().Theme = 2;

@@ -66,6 +66,16 @@ public abstract class GameTest : IDisposable
 		World.Collection.Sections.RemoveAll(s => !Array.Exists(plain, p => s.name == s.m_SectionType + p));
 	}
 
+	/// <summary>
+	/// A returning player: TutoDone (and any prefs set before) saved, then a new launch on the same folder; Launch() loads it.
+	/// </summary>
+	protected void ReturningPlayer()
+	{
+		PlayerPrefs.SetInt("TutoDone", 1);
+		PlayerPrefs.Save();
+		Restart();
+	}
+
 	protected void Launch()
 	{
 		Host.LoadScene(Scenes.Entry);

@@ -31,9 +31,7 @@ public class MissionsTests : GameTest
 
 	void LaunchEndless()
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		Launch();
 	}
 

@@ -10,9 +10,7 @@ public class OptionsTests : GameTest
 {
 	string Start()
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		Launch();
 		return Do("wait 1");
 	}

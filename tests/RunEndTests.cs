@@ -11,10 +11,8 @@ public class RunEndTests : GameTest
 {
 	void Run(int highScore)
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
 		PlayerPrefs.SetInt("HighScore", highScore);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		Launch();
 		Do("wait 2", "click Play", "wait 1", "swipe up", "wait 1");
 	}
@@ -104,10 +102,8 @@ public class RunEndTests : GameTest
 	[Fact]
 	public void ACompletedChallengeSurvivesARestartAndPaysOnce()
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
 		PlayerPrefs.SetInt("HighScore", 1000);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		SaveWithDaily1(() => {
 			Challenge c = new C_BlinkXTimes().Config(1).AddReward(new Reward(50));
 			c.SetDates(DateTime.Now, TimeSpan.FromHours(1));

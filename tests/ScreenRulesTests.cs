@@ -12,9 +12,7 @@ public class ScreenRulesTests : GameTest
 	/// </summary>
 	void StartRun(System.Func<MapSection> first)
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		PlainSectionsOnly();
 		if (first != null)
 			World.StartSection = first();

@@ -15,11 +15,9 @@ public class ShopsTests : GameTest
 	/// </summary>
 	void Prefs(params (string key, int value)[] prefs)
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
 		foreach (var p in prefs)
 			PlayerPrefs.SetInt(p.key, p.value);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 	}
 
 	/// <summary>

@@ -14,9 +14,7 @@ public class WorldTests : GameTest
 	/// </summary>
 	string StartRun(System.Action settings = null)
 	{
-		PlayerPrefs.SetInt("TutoDone", 1);
-		PlayerPrefs.Save();
-		Restart();
+		ReturningPlayer();
 		if (settings != null)
 			settings(); // game constants, after Restart put them back
 		Launch();

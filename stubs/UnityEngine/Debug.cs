@@ -20,6 +20,16 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Out.WriteLine(Line(message)); }
 		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + Line(message)); }
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + Line(message)); }
+
+		/// <summary>
+		/// An exception caught where Unity catches it (a message, a plug-in's update, a UI event): one error line
+		/// saying where, the stack trace on standard error. Stand-in only: the host uses it too.
+		/// </summary>
+		public static void LogException(Exception exception, string where)
+		{
+			LogError(exception.GetType().FullName + ": " + exception.Message + " (in " + where + ")");
+			Console.Error.WriteLine(exception.ToString());
+		}
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 

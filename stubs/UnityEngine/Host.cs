@@ -124,7 +124,7 @@ namespace UnityEngine
 				if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("Update");
 			// The tween plug-in runs as a behaviour's Update: an exception there is logged and the frame goes on.
 			try { if (TweenStep != null) TweenStep(); }
-			catch (Exception e) { Debug.LogError(e.GetType().FullName + ": " + e.Message + " (in LeanTween.Update)"); Console.Error.WriteLine(e.ToString()); }
+			catch (Exception e) { Debug.LogException(e, "LeanTween.Update"); }
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (mb.m_Started && Runs(mb)) mb.SendMessageInternal("LateUpdate");
 			RunInvokes();

@@ -74,9 +74,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Exception inner = e.InnerException ?? e;
-				Debug.LogError(inner.GetType().FullName + ": " + inner.Message + " (in " + GetType().Name + "." + m.Name + ")");
-				Console.Error.WriteLine(inner.ToString());
+				Debug.LogException(e.InnerException ?? e, GetType().Name + "." + m.Name);
 			}
 		}
 
