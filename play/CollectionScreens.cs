@@ -38,8 +38,9 @@ public static class CollectionScreens
 		World.Player.m_Costume = worn[0];
 		worn[0].gameObject.SetActive(true);
 		loader.addToUnlocked = new List<Unlockable> { worn[0] };
-		loader.addToUnlockedByName = new List<string>();
-		lottery.unlockables = new List<Unlockable> { worn[1].GetComponents<CharacterColor>()[1], worn[1].GetComponents<CharacterColor>()[2], worn[2] };
+		// The free costume's first colour scheme comes with it; the lottery's colour rewards are its other schemes.
+		loader.addToUnlockedByName = new List<string> { worn[0].GetColorSchemePrefix() + 0 };
+		lottery.unlockables = new List<Unlockable> { worn[0].GetComponents<CharacterColor>()[1], worn[0].GetComponents<CharacterColor>()[2], worn[2] };
 
 		// The overlay that shakes World's money widget (and shows it on the panels that ask for it).
 		if (Object.FindObjectOfType<OverlayMoneyWidget>() == null)
@@ -121,10 +122,14 @@ public static class CollectionScreens
 
 		// Equip / get / buy the costume shown, its colour schemes, a promo code, back.
 		panel.m_BuyEquipButton = Kit.Text("Costume Action", Kit.Button("Button_CostumeAction", panel.transform, panel.TryValidateCharacterSelection).transform);
+		panel.palette = Kit.Add<CarouselColorPalette>("Color Palette", panel.transform);
+		panel.palette.colorButtons = new List<CarouselColorButton>();
 		for (int i = 0; i < ColorSchemes; i++)
 		{
-			int scheme = i;
-			Kit.Button("Button_Color" + i, panel.transform, () => panel.ChangeColor(scheme));
+			CarouselColorButton swatch = Kit.Button("Button_Color" + i, panel.palette.transform, null).gameObject.AddComponent<CarouselColorButton>();
+			swatch.button = swatch.GetComponent<Button>();
+			swatch.image = swatch.gameObject.AddComponent<Image>();
+			panel.palette.colorButtons.Add(swatch);
 		}
 		panel.m_UseACodeField = Kit.Add<InputField>("CodeField", panel.transform);
 		panel.m_UseACodeField.text = "Use a Code";

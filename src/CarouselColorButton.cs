@@ -27,11 +27,11 @@ public class CarouselColorButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Adds a listener each time it runs and never removes the old ones, so reconfiguring stacks up
-	/// click handlers.
+	/// Drops the listeners of the previous configuration before adding this one's.
 	/// </summary>
 	public void ConfigUI()
 	{
+		button.onClick.RemoveAllListeners ();
 		if (unlocked) {
 			button.onClick.AddListener (() => ClickColorAction(index));
 			image.color = color;

@@ -111,6 +111,7 @@ public class PanelCharacterSelect : Panel {
 
 		}
 
+        palette.SetColors(currentCostume.linkedCostume.GetColorSchemePrefix(), currentCostume.colors, ChangeColor);
     }
 
     /// <summary>

@@ -56,8 +56,13 @@ public class CollectionTests : GameTest
 	[Fact]
 	public void CharacterSelectEquipsUnlockedAndAsksTheStoreForLocked()
 	{
-		Start("{\"m_Items\":[{\"UniqueId\":\"hood\",\"Quantity\":1}]}");
-		string output = Do("click Button_Characters", "wait 1", "click Costume 8_bit_ninja", "look", "click Button_CostumeAction", "wait 1");
+		Start("{\"m_Items\":[{\"UniqueId\":\"hood\",\"Quantity\":1},{\"UniqueId\":\"hood_colorScheme_2\",\"Quantity\":1}]}");
+		// Locked swatches refuse: a scheme of a held costume, and one last shown unlocked for another costume.
+		string output = Do("click Button_Characters", "wait 1", "click Costume hood", "click Button_Color1", "click Costume 8_bit_ninja", "click Button_Color2");
+		Assert.Equal(2, output.Split("LOCKED COLOR").Length - 1);
+		Assert.False(PlayerPrefs.HasKey("lastCostumeUsedId"));
+		Assert.Equal("shino", PlayerControl.Instance.m_Costume.ItemUniqueId);
+		output = Do("look", "click Button_CostumeAction", "wait 1");
 		Assert.Contains("Costume Action: $0.99\n", output);
 		Assert.Contains("UnityPurchasing: purchase of 8_bit_ninja declined", output);
 		Assert.False(UserCollection.Instance.IsItemUnlocked("8_bit_ninja"));
@@ -101,10 +106,12 @@ public class CollectionTests : GameTest
 		string output = Do("wait 2", "look");
 		Assert.DoesNotContain("Error:", output);
 		Assert.Contains("Money: 0\n", output);
-		string[] prizes = { "8_bit_ninja_colorScheme_1", "8_bit_ninja_colorScheme_2", "hood" };
+		string[] prizes = { "shino_colorScheme_1", "shino_colorScheme_2", "hood" };
 		string won = System.Array.Find(prizes, UserCollection.Instance.IsItemUnlocked);
 		Assert.Single(prizes, UserCollection.Instance.IsItemUnlocked);
-		Assert.Contains(won == "hood" ? "Reward Name: hood\n" : "Reward Name: New color for:\\n8_bit_ninja\n", output);
+		Assert.Contains(won == "hood" ? "Reward Name: hood\n" : "Reward Name: New color for:\\nshino\n", output);
+		Do("click Button_EquipReward");
+		Assert.True(PlayerControl.Instance.m_Costume.IsUnlocked); // a colour reward wears only a costume held
 		Relaunch();
 		Assert.Contains("Money: 0\n", Do("look"));
 		Assert.Single(prizes, UserCollection.Instance.IsItemUnlocked);
