@@ -47,13 +47,13 @@ public static class CollectionScreens
 			Kit.Add<OverlayMoneyWidget>("Money Overlay", ui.transform).MoneyWidgetGO = World.Money.gameObject;
 
 		BuildCharacterSelect(ui, worn);
-		BuildLottery(ui, worn);
+		PanelLottery lotteryPanel = BuildLottery(ui, worn);
 		BuildOrbStore(ui);
 
 		// The main menu's ways in.
 		Transform menu = World.MainMenu.transform;
 		Kit.Button("Button_Characters", menu, () => ui.ShowScreen(UiScreenId.CHARACTER_SELECT));
-		Kit.Button("Button_Lottery", menu, () => ui.ShowScreen(UiScreenId.PARCHMENT));
+		Kit.Button("Button_Lottery", menu, () => ui.ShowScreen(UiScreenId.PARCHMENT)).onClick.AddListener(lotteryPanel.HideReward);
 		Button orbs = Kit.Button("Button_BuyOrbs", menu, null);
 		orbs.onClick.AddListener(orbs.gameObject.AddComponent<Button_ShowPanelBuyOrbs>().Action);
 	}
@@ -137,7 +137,7 @@ public static class CollectionScreens
 		Kit.Button("Button_BackFromCharacters", panel.transform, ui.ShowPreviousScreen);
 	}
 
-	static void BuildLottery(UIGameplayController ui, List<CharacterCostume> worn)
+	static PanelLottery BuildLottery(UIGameplayController ui, List<CharacterCostume> worn)
 	{
 		PanelLottery panel = Kit.Screen<PanelLottery>(ui, UiScreenId.PARCHMENT, "Panel Lottery");
 		panel.ShowMoneyWidget = true;
@@ -174,6 +174,7 @@ public static class CollectionScreens
 		foreach (CharacterCostume costume in worn)
 			panel.costumePanel.costumes.Add(CostumeView("Reward " + costume.ItemUniqueId, panel.costumePanel.transform, costume));
 		Kit.Button("Button_EquipReward", panel.costumePanel.transform, panel.costumePanel.EquipUnlockedCostume);
+		return panel;
 	}
 
 	static void BuildOrbStore(UIGameplayController ui)

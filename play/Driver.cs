@@ -147,7 +147,7 @@ public static class Driver
 	}
 
 	/// <summary>
-	/// Finds the active control of that type named name and, when it is interactable, uses it as a UI event.
+	/// Finds the active control of that type named name and, when it is interactable and shown, uses it as a UI event.
 	/// </summary>
 	static void Use<T>(string name, string kind, Action<T> use) where T : Selectable
 	{
@@ -156,8 +156,23 @@ public static class Driver
 			Error("no active " + kind + " named " + name);
 		else if (!control.interactable)
 			Error(kind + " " + name + " is not interactable");
+		else if (ScaledToZero(control.transform))
+			Error(kind + " " + name + " is not shown");
 		else
 			Handle(() => use(control));
+	}
+
+	/// <summary>
+	/// A control scaled to zero, itself or a parent, can't be touched.
+	/// </summary>
+	static bool ScaledToZero(Transform t)
+	{
+		for (; t != null; t = t.parent)
+		{
+			if (t.localScale == Vector3.zero)
+				return true;
+		}
+		return false;
 	}
 
 	/// <summary>

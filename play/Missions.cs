@@ -96,7 +96,7 @@ public static class Missions
 		Button show = Kit.Button("Button_Missions", World.MainMenu.transform, packs.DisplayPackInformations);
 		show.onClick.AddListener(show.gameObject.AddComponent<button_ShowMissionSelect>().Action);
 
-		// Mission completed: the time against the best, the medals of this run, the next mission.
+		// Mission completed: the time against the best, the medals of this run, the next mission (or the packs, refreshed).
 		PanelSuccessMission success = Kit.Screen<PanelSuccessMission>(ui, UiScreenId.PSM_MISSION_COMPLETED, "Panel Mission Success");
 		Transform s = success.transform;
 		success.NewHighScoreGO = Kit.Text("New Record", s, "NEW RECORD!").gameObject;
@@ -115,7 +115,7 @@ public static class Missions
 		success.PerfectSound = Kit.Clip();
 		success.WaitSound = Kit.Clip();
 		success.NewRecord = Kit.Clip();
-		Button next = Kit.Button("Button_NextMission", s, null);
+		Button next = Kit.Button("Button_NextMission", s, packs.DisplayPackInformations);
 		next.onClick.AddListener(next.gameObject.AddComponent<Button_NextMission>().Action);
 	}
 

@@ -26,8 +26,16 @@ public static class Options
 			Kit.Add<UserIntel>("User Intel", null);
 		}
 		Kit.Add<GoogleAnalyticsV3>("Google Analytics", null);
-		// Nothing in the game fetches the remote config: the host does, at each gameplay load (ConfigManager keeps the last good one).
-		ConfigManager.Instance.FetchConfigFile(c => Debug.Log("Remote config: " + (c == null ? "none" : c.SaveToJsonString())));
+		// Nothing in the game fetches the remote config: the host does, at each gameplay load (ConfigManager keeps the last good one);
+		// an exception is logged and the load goes on, as a script's would.
+		try
+		{
+			ConfigManager.Instance.FetchConfigFile(c => Debug.Log("Remote config: " + (c == null ? "none" : c.SaveToJsonString())));
+		}
+		catch (System.Exception e)
+		{
+			Debug.LogException(e, "the remote config fetch");
+		}
 
 		LanguageManager language = Kit.Add<LanguageManager>("Language Manager", null);
 		language.JSON_EN = Language("SETTINGS", "RATE THIS GAME", "QUIT THE GAME?");
@@ -69,11 +77,10 @@ public static class Options
 		exit.onClick.AddListener(exit.gameObject.AddComponent<Button_ExitApp>().Action);
 		Kit.Button("Stay", quit.transform, ui.ShowPreviousScreen);
 
-		// Game over screen: share the end-of-run screenshot (RunEnd wires its leaderboard button).
+		// Game over screen: share the end-of-run screenshot, from its frame (shown once the picture is taken).
 		Kit.Add<ScreenshotManager>("Screenshot Manager", null);
 		Kit.Add<ShareImage>("Share Image", null);
-		Transform gameOver = ui.Screens[UiScreenId.GAMEOVER].transform;
-		Button share = Kit.Button("Share Screenshot", gameOver, null);
+		Button share = Kit.Button("Share Screenshot", World.Game.ScreenShotFrameGO.transform, null);
 		share.onClick.AddListener(share.gameObject.AddComponent<Button_ShareScreenshot>().Action);
 	}
 

@@ -16,7 +16,7 @@ public static class RunEnd
 		Kit.Add<SEC_AdManager>("Ad Manager", null);
 
 		// In the run: the pause button, and the reward button on the chest of the challenge widget.
-		Wired<Button_PauseInGame>("Button_Pause", World.InGame.transform, c => c.Action);
+		Button pauseButton = Wired<Button_PauseInGame>("Button_Pause", World.InGame.transform, c => c.Action).GetComponent<Button>();
 		Kit.Button("Button_RunReward", World.InGame.m_ChallengeDisplayer.ChestGO.transform, World.InGame.TryOpenReward);
 
 		// Continue: a countdown, an ad for a second chance, or no thanks.
@@ -24,7 +24,7 @@ public static class RunEnd
 		cont.CountdownText = Kit.Text("Countdown", cont.transform);
 		cont.NormalTickSound = Kit.Clip();
 		cont.UrgentTickSound = Kit.Clip();
-		Wired<Button_WatchAdForRetry>("Button_WatchAdForRetry", cont.transform, c => c.Action);
+		Kit.Button("Button_WatchAdForRetry", cont.transform, cont.TryContinue);
 		Kit.Button("Button_NoThanks", cont.transform, cont.CancelContinue);
 
 		// Game over: the banners, the three challenge widgets, the screenshot frame, another run.
@@ -43,10 +43,11 @@ public static class RunEnd
 		over.Button_Menu = Wired<Button_StartEndless>("Button_Menu", over.transform, c => c.Action);
 		Wired<DEBUG_ButtonRetry>("Button_Retry", over.transform, c => c.Action);
 
-		// Pause: the three challenges and the way back.
+		// Pause: the three challenges, their progress shown by the pause button, and the way back.
 		PanelPauseMenu pause = Kit.Screen<PanelPauseMenu>(ui, UiScreenId.PAUSE, "Panel Pause");
 		for (int i = 1; i <= 3; i++)
 			pause.ChallengeDisplayers.Add(Displayer("Pause Challenge " + i, pause.transform, i));
+		pauseButton.onClick.AddListener(pause.UpdateChallengeDisplayers);
 		Kit.Button("Button_Resume", pause.transform, game.Resume);
 
 		// Caught in the tutorial: try again.

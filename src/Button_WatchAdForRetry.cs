@@ -12,8 +12,8 @@ public class Button_WatchAdForRetry : MonoBehaviour
 
     public void Continue()
     {
-        // The countdown stops; GameManager.Continue goes back to the run.
-        PanelContinue.Instance.IsActive = false;
+        // The previous screen is restored before gameplay resumes.
+        UIGameplayController.Instance.ShowPreviousScreen();
         GameManager.Instance.Continue();
     }
 

@@ -39,9 +39,10 @@ public class EventManager : MonoBehaviour {
 		// An alternative would be to set it to Null, which would have the same effect but will provoke an exception should someone try to listen
 		// to an event after that.
 		Bomb.ClearEventListeners();
-		// Static subscriber lists on these classes outlive the scene, so they are cleared whenever
-		// a manager wakes.
+		// Static subscriber lists on these classes, and the alert, outlive the scene, so they are
+		// cleared whenever a manager wakes.
 		Enemy.ClearEventListeners();
+		Enemy.StopAlert();
 	}
 
 	#endregion

@@ -1622,8 +1622,9 @@ public class MovableObject : Interactable
             LeanTween.moveLocalY(this.m_Body, YOffsetWhenHidden, 0.1f).setEase(LeanTweenType.easeInOutCubic);
         }
         SoundManager.Instance.Play(m_Diving);
-        // Fires on every dive, including re-dives after swimming while hidden.
-        EventManager.Instance.FireEvent(EventType.UNDERWATER);
+        // Fires on every dive of the player, including re-dives after swimming while hidden.
+        if (ActorType == ActorType.PLAYER)
+            EventManager.Instance.FireEvent(EventType.UNDERWATER);
         StartIdle();
     }
 

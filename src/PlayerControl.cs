@@ -110,14 +110,15 @@ public class PlayerControl : MovableObject
 	
 	/// <summary>
 	/// Score is only added when the target row passes the furthest row reached, so stepping back
-	/// and forward again scores nothing.
+	/// and forward again scores nothing; a move adds the rows it gains past that row, never more
+	/// than its own step (the zero move that settles a teleported player adds none).
 	/// </summary>
 	public void CheckAddScore(int z)
 	{
 		// Uses CachedGridCase, so this must run before the base move changes the position.
 		if ((int)CachedGridCase.z + z > maxZ)
 		{
-			GameManager.Instance.AddScore(z);
+			GameManager.Instance.AddScore(Mathf.Min(z, (int)CachedGridCase.z + z - maxZ));
 			maxZ =  (int)CachedGridCase.z + z;
 		}
 	}

@@ -97,21 +97,22 @@ public class CollectionTests : GameTest
 	[Fact]
 	public void LotteryRewardIsGrantedOnceAndShown()
 	{
-		Start("{\"CurrentMoney\":500}");
+		Start("{\"CurrentMoney\":1000}");
 		Do("click Button_Lottery", "wait 1");
-		Assert.Equal(Color.white, GameObject.Find("Button_BuyParchment").GetComponent<UnityEngine.UI.Image>().color); // 500 is enough
+		Assert.Equal(Color.white, GameObject.Find("Button_BuyParchment").GetComponent<UnityEngine.UI.Image>().color); // 1000 is enough
 		Do("click Button_BuyParchment", "wait 1");
 		for (int i = 0; i < 12; i++)
 			Do("click Parchment", "wait 0.2");
 		string output = Do("wait 2", "look");
 		Assert.DoesNotContain("Error:", output);
-		Assert.Contains("Money: 0\n", output);
+		Assert.Contains("Money: 500\n", output);
 		string[] prizes = { "shino_colorScheme_1", "shino_colorScheme_2", "hood" };
 		string won = System.Array.Find(prizes, UserCollection.Instance.IsItemUnlocked);
 		Assert.Single(prizes, UserCollection.Instance.IsItemUnlocked);
 		Assert.Contains(won == "hood" ? "Reward Name: hood\n" : "Reward Name: New color for:\\nshino\n", output);
 		Do("click Button_EquipReward");
 		Assert.True(PlayerControl.Instance.m_Costume.IsUnlocked); // a colour reward wears only a costume held
+		Assert.Contains("Money: 0\n", Do("click Button_Lottery", "wait 1", "click Button_BuyParchment", "wait 1", "look")); // a second parchment
 		Relaunch();
 		Assert.Contains("Money: 0\n", Do("look"));
 		Assert.Single(prizes, UserCollection.Instance.IsItemUnlocked);

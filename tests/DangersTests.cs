@@ -42,13 +42,14 @@ public class DangersTests : GameTest
 	[Fact]
 	public void PatrollingGuardCatchesThePlayer()
 	{
-		Begin(() => Dangers.Patrol, EventType.DETECTED);
+		Begin(() => Dangers.Patrol, EventType.DETECTED, EventType.UNDERWATER);
 		Assert.False(GameManager.Instance.GameIsOver);
 		string shown = Do("wait 3", "look");
 		Assert.Equal(new Vector3(0, 0, 5), Guard("Patrol Guard").CurrentGridCase);
 		Assert.True(FXManager.Instance.cage.activeSelf);
 		Assert.True(GameManager.Instance.GameIsOver);
 		Assert.Equal(EventType.DETECTED, heard[0].type);
+		Assert.DoesNotContain(heard, e => e.type == EventType.UNDERWATER); // the water guard's dives are not the player's
 		Assert.Contains("screen: 2\n", shown);
 	}
 
@@ -107,6 +108,18 @@ public class DangersTests : GameTest
 		Assert.True(Enemy.OnAlert);
 		Do("swipe left", "wait 1");
 		Assert.False(Enemy.OnAlert);
+	}
+
+	[Fact]
+	public void AnAlertEndsWithItsRun()
+	{
+		Begin(() => Dangers.Traps);
+		Do("swipe up", "wait 1", "swipe up", "wait 1", "swipe up", "wait 1", "swipe right", "wait 1", "swipe up", "wait 2", "swipe up", "wait 2");
+		Assert.True(Enemy.OnAlert);
+		PlayerControl.Instance.Detected();
+		Do("wait 1", "click Button_NoThanks", "wait 2", "click Button_Retry", "wait 2", "click Play", "wait 1");
+		Assert.False(Enemy.OnAlert);
+		Assert.Equal(1f, Guard("Edge Guard").MovementMultiplier, 3);
 	}
 
 	[Fact]

@@ -111,6 +111,7 @@ public class MissionsTests : GameTest
 		LaunchEndless();
 		string seen = Do(Then("wait 1", "click Button_Missions", "wait 1", "click Button_PlayMission3", "wait 2", "click Play", "wait 1", Up(11), "wait 3", "click Button_NextMission", "wait 1", "look"));
 		Assert.Contains("scene: Gameplay_Mission\nscreen: " + UiScreenId.MISSION_SELECT_MENU + "\n", seen);
+		Assert.Contains("Pack 1 Name: THE GARDENS\n", seen);
 	}
 
 	[Fact]

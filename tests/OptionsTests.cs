@@ -66,9 +66,10 @@ public class OptionsTests : GameTest
 	}
 
 	/// <summary>
-	/// A run of one row, caught (what a guard calls) below half the best score: game over, no continue offer.
+	/// A run of one row, caught (what a guard calls) below half the best score: game over, no continue offer;
+	/// then the wait given (by then the screenshot is taken).
 	/// </summary>
-	string GameOver()
+	string GameOver(string wait = "wait 10")
 	{
 		PlayerPrefs.SetInt("HighScore", 1000);
 		Start();
@@ -78,14 +79,15 @@ public class OptionsTests : GameTest
 		System.Console.SetOut(caught);
 		try { PlayerControl.Instance.Detected(); }
 		finally { System.Console.SetOut(console); }
-		return caught + Do("wait 10");
+		return caught + Do(wait);
 	}
 
 	[Fact]
 	public void ShareWritesTheScreenshotAndCallsTheShareIntent()
 	{
-		GameOver();
-		string output = Do("click Share Screenshot");
+		GameOver("wait 1");
+		Assert.Contains("error: button Share Screenshot is not shown", Do("click Share Screenshot"));
+		string output = Do("wait 9", "click Share Screenshot");
 		Assert.Contains("Analytics: Share Screenshot", output);
 		Assert.Contains("UnityPlayer.currentActivity.startActivity(android.content.Intent)", output);
 		Assert.Single(Directory.GetFiles(DataPath, "*.png"));
@@ -102,7 +104,7 @@ public class OptionsTests : GameTest
 	}
 
 	[Fact]
-	public void RemoteConfigIsReadAndAMissingOneKeepsTheOld()
+	public void RemoteConfigIsReadAndAMissingOrBadOneKeepsTheOld()
 	{
 		Directory.CreateDirectory(AWSManager.StorageFolder);
 		string file = Path.Combine(AWSManager.StorageFolder, "config.json");
@@ -112,6 +114,10 @@ public class OptionsTests : GameTest
 		string output = Do("click DEBUG Retry", "wait 1");
 		Assert.Contains("Error: Error while fetching config file: Object config.json is missing from storage", output);
 		Assert.Contains("Remote config: {\"errorMessage\":null,\"version\":\"1.2\"", output);
+		File.WriteAllText(file, "{bad");
+		output = Do("click DEBUG Retry", "wait 1", "look");
+		Assert.Contains("JsonException", output);
+		Assert.Contains("screen: 0\n", output); // the game runs on
 	}
 
 	[Fact]

@@ -49,6 +49,7 @@ public class RunEndTests : GameTest
 		Assert.Contains("screen: 14\n", offer);
 		Assert.Contains("Countdown: 5\n", offer);
 		string resumed = Do("click Button_WatchAdForRetry", "wait 7", "look");
+		Assert.Contains("User Clicked Continue Endless", resumed);
 		Assert.Contains("Advertisement: Show rewardedVideo -> Finished", resumed);
 		Assert.Contains("screen: 1\n", resumed);
 		Assert.Contains("feedbackText: Second chance!", resumed);
@@ -87,9 +88,17 @@ public class RunEndTests : GameTest
 	[Fact]
 	public void PauseShowsTheChallengesAndResumeReturnsToTheRun()
 	{
-		Run(-1);
+		ReturningPlayer();
+		SaveWithDaily1(() => {
+			Challenge c = new C_BlinkXTimes().Config(2);
+			c.SetDates(DateTime.Now, TimeSpan.FromHours(1));
+			return c;
+		});
+		Launch();
+		Do("wait 2", "click Play", "wait 1", "dash left", "wait 0.5");
 		string paused = Do("click Button_Pause", "wait 1", "look");
 		Assert.Contains("screen: 10\n", paused);
+		Assert.Equal(0.5f, GameObject.Find("Pause Challenge 1 Progress").transform.localScale.x, 2);
 		Assert.Contains("Pause Challenge 1: " + ChallengesManager.Instance.Daily1.Description + "\n", paused);
 		Assert.Contains("Pause Challenge 2: " + ChallengesManager.Instance.Daily2.Description + "\n", paused);
 		Assert.Contains("Pause Challenge 3: " + ChallengesManager.Instance.Weekly.Description + "\n", paused);

@@ -62,12 +62,12 @@ public class ScreenRulesTests : GameTest
 
 		PU_Clone clone = new GameObject("Clone").AddComponent<PU_Clone>();
 		PowerUpManager.Instance.StorePowerUp(clone);
-		Do("click Button_PowerUp");
+		Do("wait 0.5", "click Button_PowerUp");
 		Assert.Same(clone, PowerUpManager.Instance.AvailablePowerUp);
 		Assert.Equal(0, used);
 
 		PowerUpManager.Instance.StorePowerUp(new GameObject("Speed").AddComponent<PU_Speed>());
-		Do("click Button_PowerUp");
+		Do("wait 0.5", "click Button_PowerUp");
 		Assert.Null(PowerUpManager.Instance.AvailablePowerUp);
 		Assert.Equal(1, used);
 	}

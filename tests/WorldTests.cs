@@ -61,6 +61,9 @@ public class WorldTests : GameTest
 		Assert.Equal(4, m_Events);
 		Assert.Contains("screen: 1\n", look);
 		Assert.Contains("Score: 2\n", look);
+		look = Do("swipe down", "wait 1", "dash up", "wait 1", "look"); // from row 4 to row 6: one row gained
+		Assert.Equal(new Vector3(0, 0, 6), PlayerControl.CachedGridCase);
+		Assert.Contains("Score: 3\n", look);
 	}
 
 	[Fact]
