@@ -76,7 +76,8 @@ public class PanelCharacterSelect : Panel {
 
     /// <summary>
     /// Chooses the action button label from the selected costume: Equip if unlocked, Get if in-app
-    /// purchase is blocked, otherwise the store's localized price, or Buy when no price is known.
+    /// purchase is blocked, otherwise the store's localized price, or Buy when no price is known;
+    /// the palette then shows the costume's colour schemes.
     /// </summary>
     public void UpdateUI()
     {
