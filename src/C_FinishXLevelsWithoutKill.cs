@@ -46,6 +46,7 @@ public class C_FinishXLevelsWithoutKill : Challenge
     void OnStartLevel(TrackingEvent evt)
     {
         Debug.Log("   [Challenge] Level started");
+        enemyKilled = false;
     }
 
     /// <summary>

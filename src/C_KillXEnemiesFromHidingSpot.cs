@@ -17,7 +17,7 @@ public class C_KillXEnemiesFromHidingSpot : Challenge
         "Attaque X ennemis depuis les buissons",
         "atacar X enemigos de arbustos",
         "Attaccare X nemici da cespugli",
-        "Angriff x feinde von buschen"
+        "Angriff X feinde von buschen"
     );
 
     // ---------- ---------- ----------

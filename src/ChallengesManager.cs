@@ -148,11 +148,20 @@ public class ChallengesManager : MonoBehaviour
 	public void DeleteExpiredChallenges()
 	{
 		if (m_Daily1 != null && m_Daily1.ExpirationDate < DateTime.Now)
+		{
+			Forget(m_Daily1);
 			m_Daily1 = null;
+		}
 		if (m_Daily2 != null && m_Daily2.ExpirationDate < DateTime.Now)
+		{
+			Forget(m_Daily2);
 			m_Daily2 = null;
+		}
 		if (m_Weekly != null && m_Weekly.ExpirationDate < DateTime.Now)
+		{
+			Forget(m_Weekly);
 			m_Weekly = null;
+		}
 	}
 
 	public void FillChallenges()
@@ -397,13 +406,16 @@ public class ChallengesManager : MonoBehaviour
 		}
 
 		// Override Challenges if there is saved ones
+		// A null slot (a save written before the slots) stays empty for FillChallenges.
 		m_Daily1 = challengeState.Daily1;
-		// A save with a null slot throws here.
-		m_Daily1.Init();
+		if (m_Daily1 != null)
+			m_Daily1.Init();
 		m_Daily2 = challengeState.Daily2;
-		m_Daily2.Init();
+		if (m_Daily2 != null)
+			m_Daily2.Init();
 		m_Weekly = challengeState.Weekly;
-		m_Weekly.Init();
+		if (m_Weekly != null)
+			m_Weekly.Init();
 	}
 
 	#endregion

@@ -84,8 +84,8 @@ public class EventManager : MonoBehaviour {
 
 			/* We reserve a list of Listeners */
 			List<EventAction> listeners = eventMapping[evt.type];
-			/* We loop on all entries in that list */
-			foreach(EventAction action in listeners){
+			/* We loop on all entries in a copy of that list: a listener may Listen, or Forget and fire, meanwhile */
+			foreach(EventAction action in new List<EventAction>(listeners)){
 
 				/* We invoke them */
 				action.Invoke(evt);

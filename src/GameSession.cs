@@ -49,9 +49,10 @@ public class GameSession{
 
 
 	public void StartSession(){
-		// Only kills, score and money are reset; EndTime, sections, items and stolen items are
-		// not.
+		// Only the end time, kills, score and money are reset; sections, items and stolen items
+		// are not.
 		StartTime = Time.time;
+		EndTime = -1f;
 		EnemiesKilled = 0;
 		Score = 0;
 		Money = 0;

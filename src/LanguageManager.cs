@@ -171,8 +171,7 @@ public class LanguageManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies each loaded string to the first text with a matching id; later texts with the same
-	/// id keep their current value.
+	/// Applies each loaded string to every text with a matching id.
 	/// </summary>
 	public void LoadLanguage(string json)
 	{
@@ -187,8 +186,6 @@ public class LanguageManager : MonoBehaviour
 				if( string.Equals(lstring.UniqueId, LocalizableTexts[i].UniqueId))
 				{
 					LocalizableTexts[i].SetValue(lstring.Value);
-					// Setting i to Count ends the inner loop after the first match.
-					i = LocalizableTexts.Count; //Break
 					loadedStringsForTexts++;
 				}
 			}

@@ -32,8 +32,8 @@ public class SEC_AdManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The finished callback is kept and runs again after every later completed view, of any reward
-	/// type.
+	/// The finished callback is kept until the next completed view, of any reward type, and runs
+	/// once then.
 	/// </summary>
 	public void ShowAdForVirtualMoney(System.Action _callback){
 		m_FinishedCallback = _callback;
@@ -95,7 +95,9 @@ public class SEC_AdManager : MonoBehaviour
 			}
 			if(m_FinishedCallback != null)
 			{
-				m_FinishedCallback();
+				System.Action finished = m_FinishedCallback;
+				m_FinishedCallback = null;
+				finished();
 			}
 			break;
 		case ShowResult.Skipped:

@@ -64,7 +64,7 @@ public class TimeManager : MonoBehaviour {
             // Lerp moves from the current scale each frame and t grows from the transition start;
             // once t reaches 1 the scale equals the target. With a 0.5 s duration, that takes half
             // a second.
-            float t = ( Time.realtimeSinceStartup - m_TransitionStartTime ) / DefaultTransitionDuration;
+            float t = ( Time.realtimeSinceStartup - m_TransitionStartTime ) / m_TransitionDuration;
             Time.timeScale = Mathf.Lerp( Time.timeScale, m_TargetTimeScale, t );
         }
     }
@@ -123,7 +123,10 @@ public class TimeManager : MonoBehaviour {
     public void EnableSlowMo()
     {
         forceToggle = true;
-        // Cancels any pending temporary slowdown so its expiry cannot reset the target to 1.
+        // Cancels any pending temporary slowdown so its expiry cannot reset the target to 1; its
+        // vignette is hidden here instead.
+        if( m_TemporarySlowDown )
+            FXManager.Instance.HideVignetteKill();
         m_TemporarySlowDown = false; // We are overriding every other slowdown
 
         m_TransitionDuration = DefaultTransitionDuration;

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -36,9 +37,14 @@ public class OptionsTests : GameTest
 	public void LanguageChangesTextsAndChallenges()
 	{
 		Start();
+		Text copy = new GameObject("Settings Copy").AddComponent<Text>();
+		copy.text = "SETTINGS";
+		LanguageManager.Instance.LocalizableTexts.Add(copy.gameObject.AddComponent<LocalizedText>());
+		LanguageManager.Instance.AttributeAllIds(); // the copy shares the settings title's id
 		string english = PanelPauseMenu.Instance.ChallengeDisplayers[0].m_Description.text;
 		string look = Do("click Toggle Language", "look");
 		Assert.Contains("Settings Title: PARAMETRES\n", look);
+		Assert.Contains("Settings Copy: PARAMETRES\n", look);
 		Assert.NotEqual(english, PanelPauseMenu.Instance.ChallengeDisplayers[0].m_Description.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("SelectedLanguage"));
 	}
@@ -49,6 +55,8 @@ public class OptionsTests : GameTest
 		Start();
 		Do("click Toggle Language", "click Toggle Language", "click Toggle Language", "click Toggle Language");
 		Assert.Equal("Angriff 3 feinde", new C_KnockOutXEnemies().Config(3).Description);
+		Assert.Equal("erschrecken 4 vögel", new C_FrightenXBirds().Config(4).Description);
+		Assert.Equal("Angriff 5 feinde von buschen", new C_KillXEnemiesFromHidingSpot().Config(5).Description);
 		Assert.Contains("Settings Title: SETTINGS\n", Do("click Toggle Language", "look"));
 	}
 

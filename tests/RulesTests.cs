@@ -53,6 +53,25 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
+	public void AListenerMayForgetFireAndListenDuringADispatch()
+	{
+		EventManager events = EventManager.Instance;
+		int later = 0, added = 0;
+		EventAction first = null;
+		first = e => {
+			events.Forget(EventType.SCORE, first);
+			events.FireEvent(EventType.MONEY);
+			events.Listen(EventType.SCORE, x => added++);
+		};
+		events.Listen(EventType.SCORE, first);
+		events.Listen(EventType.SCORE, e => later++);
+		events.FireEvent(EventType.SCORE);
+		events.FireEvent(EventType.SCORE);
+		Assert.Equal(2, later);
+		Assert.Equal(1, added);
+	}
+
+	[Fact]
 	public void MoneyIsRefusedWhenShort()
 	{
 		UserCollection.Init();

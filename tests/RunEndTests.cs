@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -170,6 +171,23 @@ public class RunEndTests : GameTest
 		});
 		Launch();
 		Do("wait 1");
+		Assert.True(ChallengesManager.Instance.Daily1.ExpirationDate > DateTime.Now);
+		Assert.Equal(kept, ChallengesManager.Instance.Daily2.Description);
+	}
+
+	[Fact]
+	public void AnEmptySlotInTheSaveIsFilled()
+	{
+		Launch();
+		Do("wait 1");
+		ChallengesManager m = ChallengesManager.Instance;
+		string kept = m.Daily2.Description;
+		using (FileStream file = File.Create(Path.Combine(DataPath, "chlngs.sec")))
+			new BinaryFormatter().Serialize(file, new ChallengeState { Daily2 = m.Daily2, Weekly = m.Weekly });
+		Restart();
+		Launch();
+		Do("wait 1");
+		Assert.True(ChallengesManager.Instance.ChallengesAreReady);
 		Assert.True(ChallengesManager.Instance.Daily1.ExpirationDate > DateTime.Now);
 		Assert.Equal(kept, ChallengesManager.Instance.Daily2.Description);
 	}
