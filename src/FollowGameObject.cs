@@ -21,7 +21,7 @@ public class FollowGameObject : MonoBehaviour
     private Vector3 Offset;
 
     private Transform m_SelfTransform;
-    private int selfTweenId;
+    private int selfTweenId = -1;
 
     private Vector3 newPos;
 
@@ -47,10 +47,9 @@ public class FollowGameObject : MonoBehaviour
             newPos.y = realWorldDestination.y - Offset.y;
         if (FollowZ)
             newPos.z = realWorldDestination.z - Offset.z;
-        // Any id other than -1 is treated as a running tween. It is cancelled and the new tween is
-        // stretched by the catch-up factor; with the defaults, a 0.25 s move gives 0.25 × 2 × 1.5
-        // = 0.75 s.
-        if (selfTweenId != -1)
+        // A tween still running is cancelled and the new tween is stretched by the catch-up
+        // factor; with the defaults, a 0.25 s move gives 0.25 × 2 × 1.5 = 0.75 s.
+        if (LeanTween.isTweening(selfTweenId))
         {
             LeanTween.cancel(selfTweenId);
             selfTweenId = LeanTween.move(gameObject, newPos, duration * FollowDurationMultiplier * FollowRunningCatchupMultiplier).setEase(FollowEase).id;

@@ -16,8 +16,8 @@ public class GridElement : MonoBehaviour
         MovementDirection res;
 
         // Yaw quadrants centred on 0, 90, 180 and 270 degrees; eulerAngles.y is in [0, 360), so
-        // 350 falls to LOOK_LEFT.
-        if (y < 45f)
+        // the up quadrant also takes 315 and above: 350 is LOOK_UP.
+        if (y < 45f || y >= 315f)
             res = MovementDirection.LOOK_UP;
         else if (y < 135f)
             res = MovementDirection.LOOK_RIGHT;
@@ -62,9 +62,9 @@ public class GridElement : MonoBehaviour
         get
         {
             currentPos = transform.position;
-            // Truncation snaps down for positive coordinates only; x 17 gives case 1 and snaps to
-            // 9.
-            return new Vector3((int)(currentPos.x * CaseScaleInv.x) * (int)CaseScale.x, (int)(currentPos.y * CaseScaleInv.y) * (int)CaseScale.y, (int)(currentPos.z * CaseScaleInv.z) * (int)CaseScale.z);
+            // Rounds to the nearest case, as CurrentGridCase does; x 17 gives case 2 and snaps to
+            // 18.
+            return new Vector3(Mathf.RoundToInt(currentPos.x * CaseScaleInv.x) * (int)CaseScale.x, Mathf.RoundToInt(currentPos.y * CaseScaleInv.y) * (int)CaseScale.y, Mathf.RoundToInt(currentPos.z * CaseScaleInv.z) * (int)CaseScale.z);
         }
     }
 

@@ -280,8 +280,8 @@ public class MapSection : Snappable
 				Vector3 gridCoordinates = new Vector3 (f.x, f.y, f.z - (int)GlobalMapOffset / GridElement.CaseScale.z);
 
 
-				// Cells at or past SectionLength are skipped; negative z is not filtered.
-				if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z >= this.SectionLength)
+				// Cells before the section's start or at or past SectionLength are skipped.
+				if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z < 0 || gridCoordinates.z >= this.SectionLength)
 				{
 					continue;
 				}
@@ -315,7 +315,7 @@ public class MapSection : Snappable
 			Vector3 gridCoordinates = breakable.CurrentGridCase;
 			gridCoordinates.z -= (int)GlobalMapOffset / GridElement.CaseScale.z;
 
-			if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z >= this.SectionLength)
+			if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z < 0 || gridCoordinates.z >= this.SectionLength)
 			{
 				continue;
 			}
@@ -491,12 +491,15 @@ public class MapSection : Snappable
 
         SectionLength = zMax;
 
+        foreach (GroundLayout.rowData row in m_GroundLayoutToBuild.rows)
+        {
+            zMax = Mathf.Max(zMax, row.cells.Length);
+        }
         m_GroundLayoutDone = new GameObject[xMax, zMax];
 
         for ( int i = 0; i < xMax; i++)
         {
-			// Rows may differ in length. A longer row than the first would overflow
-			// m_GroundLayoutDone, which is sized from row 0.
+			// Rows may differ in length; m_GroundLayoutDone is sized from the longest.
 			zMax = m_GroundLayoutToBuild.rows [i].cells.Length;
             for (int j = 0; j < zMax; j++)
             {
@@ -754,6 +757,8 @@ public class MapSection : Snappable
             // group is lifted to a different height.
             go.transform.position += new Vector3(0, DEBUG_Y, 0);
         }
+        // The list is shared by every group of OptimizeGroundBlocks, so it is emptied once moved.
+        toBeOptimized.Clear();
         DEBUG_Y += 5;
     }
 

@@ -123,7 +123,8 @@ public class MovableCaseSelector : Snappable {
 				absdY = Mathf.Abs(dY);
 
 				// On calcule ou on doit se déplacer par rapport à la distance entre la case depart et la position du joueur
-				offset = new Vector2( Mathf.Clamp(  movement.x / MobileDistanceForOneCase ,-MaxDistanceFromStartingPoint.x,MaxDistanceFromStartingPoint.x ), Mathf.Clamp(  movement.y /MobileDistanceForOneCase,-MaxDistanceFromStartingPoint.y,MaxDistanceFromStartingPoint.y ));
+				// mapIncline2 points to screen-left, so a positive dX is a move toward -x.
+				offset = new Vector2( Mathf.Clamp(  -dX / MobileDistanceForOneCase ,-MaxDistanceFromStartingPoint.x,MaxDistanceFromStartingPoint.x ), Mathf.Clamp(  dY /MobileDistanceForOneCase,-MaxDistanceFromStartingPoint.y,MaxDistanceFromStartingPoint.y ));
 				transform.position = initialPosition+new Vector3(offset.x * GridElement.CaseScale.x,  0 ,  offset.y * GridElement.CaseScale.z);
 
 				// Rounds the fractional offset onto a real case before any validation.

@@ -155,10 +155,10 @@ public class MovableObject : Interactable
         {
             int min = Mathf.Min(Screen.width, Screen.height);
             // Swipe lengths are compared through sqrMagnitude of raw pixel deltas, so these
-            // thresholds are divided by the shorter screen side times 1080. For example, with a
-            // 1080 px short side, 50 becomes 50 / 1166400, about 4.3e-5.
-            MobileDeadZone = MobileDeadZone / (min * 1080f);
-            RunningDeadZone = RunningDeadZone / (min * 1080f);
+            // thresholds, set for a 1080 px short side, are scaled by the square of the shorter
+            // side over 1080. For example, with a 720 px short side, 50 becomes about 22.
+            MobileDeadZone = MobileDeadZone * (min / 1080f) * (min / 1080f);
+            RunningDeadZone = RunningDeadZone * (min / 1080f) * (min / 1080f);
         }
 
         // Drops any subscribers that were serialized or left over, so only listeners added after
@@ -827,10 +827,9 @@ public class MovableObject : Interactable
         }
         else
         {
-            // && binds tighter than ||. Any change in x always cancels the current tween and
-            // restarts toward the new direction. A change in z alone restarts only when this input
-            // is not a new touch.
-            if (currentMoveX != x || currentMoveZ != z && !differentTouch)
+            // A change of direction within the same touch cancels the current tween and restarts
+            // toward the new direction; a new touch in any direction is queued below.
+            if ((currentMoveX != x || currentMoveZ != z) && !differentTouch)
             {
                 LeanTween.cancel(m_SelfGameObject);
                 // The tween was just cancelled, so this recursive call takes the non-tweening
@@ -1054,11 +1053,10 @@ public class MovableObject : Interactable
         Vector3 destinationGridCase = CurrentGridCase + new Vector3(x, y, z);
         m_NextMovement = Vector3.zero;
         float heightFromSelf = MovementJumpHeight;
-        // The bump goes to the midpoint between the two cases and ping-pongs back once. Its height
-        // is set as an absolute world Y equal to MovementJumpHeight, not as an offset from the
-        // current height.
+        // The bump goes to the midpoint between the two cases and ping-pongs back once, a hop of
+        // MovementJumpHeight above the current height.
         Vector3 destinationRealWorld = (GridElement.GetRealWorldPositionFromGridCase(CurrentGridCase) + GridElement.GetRealWorldPositionFromGridCase(destinationGridCase)) / 2;
-        destinationRealWorld.y = heightFromSelf;
+        destinationRealWorld.y = transform.position.y + heightFromSelf;
         // SendMovementEvent fires even on a blocked move, after the ping-pong finishes.
         LeanTween.move(this.m_SelfGameObject, destinationRealWorld, (MovementAnimationDuration * MovementMultiplier / 2f)).setLoopPingPong(1).setOnComplete(this.SendMovementEvent);
         SoundManager.Instance.Play(m_CancelMovement);

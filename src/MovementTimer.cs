@@ -14,8 +14,9 @@ public class MovementTimer {
 		if(actionOnEnd != null)
 			m_CallbackOnEnd = actionOnEnd;
 		RemainingMovements = duration;
-		// Subscribes on every Init, so calling Init again before the end would count each move
-		// twice.
+		// A subscription left by an earlier Init that has not ended is dropped first, so each
+		// move is counted once.
+		PlayerControl.Instance.OnMovableAboutToMove -= PlayerControl_Instance_OnMovableAboutToMove;
 		PlayerControl.Instance.OnMovableAboutToMove += PlayerControl_Instance_OnMovableAboutToMove;
 	}
 

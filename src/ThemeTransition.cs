@@ -70,14 +70,14 @@ public class ThemeTransition : MonoBehaviour {
                 StartBackground.color, new Color(1, 1, 1, 1 - progress), 
                 duration).id;
         LT_lightCurrent = LeanTween.value(gameObject, updateCurrentLight,      
-                StartLight.intensity, 1.25f - progress * 1.25f,                   
+                StartLight.intensity, ThemeManager.Instance.m_SunsLightIntensity[ThemeStart] * (1 - progress),
                 duration).id;
 
         LT_backgroundNext = LeanTween.value(gameObject, updateNextMaterial, 
                 EndBackground.color, new Color(1, 1, 1, progress),             
                 duration).id;
         LT_lightNext = LeanTween.value(gameObject, updateNextLight,           
-                EndLight.intensity, 1.25f * progress,                             
+                EndLight.intensity, ThemeManager.Instance.m_SunsLightIntensity[ThemeEnd] * progress,
                 duration).id;
 
 		// Particles

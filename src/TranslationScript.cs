@@ -11,7 +11,8 @@ public class TranslationScript : MonoBehaviour {
 	
     // Update is called once per frame
     void Update () {
-        // The movement is per frame, not per second, so speed depends on frame rate.
-        transform.Translate( MovementSpeed );
+        // MovementSpeed is per second, scaled by the frame time, so speed does not depend on
+        // frame rate.
+        transform.Translate( MovementSpeed * Time.deltaTime );
     }
 }

@@ -83,6 +83,33 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void ASecondCamouflageCountsItsMovesOnce()
+	{
+		StartRun();
+		for (int i = 0; i < 2; i++)
+		{
+			PU_Camo camo = new GameObject("Camo").AddComponent<PU_Camo>(); // as the shop makes one
+			camo.Duration = 3;
+			PowerUpManager.Instance.StorePowerUp(camo);
+			Do("wait 1", "click Button_PowerUp", "wait 1", "swipe up", "wait 1");
+		}
+		Do("swipe up", "wait 1");
+		Assert.True(World.Player.m_EnemyCostumeGO.activeSelf); // two moves of the second's three
+		Do("swipe up", "wait 1");
+		Assert.False(World.Player.m_EnemyCostumeGO.activeSelf);
+	}
+
+	[Fact]
+	public void AGridElementSnapsAndFacesByTheNearestCaseAndQuadrant()
+	{
+		GridElement e = new GameObject("Element").AddComponent<GridElement>();
+		e.transform.position = new Vector3(17.9f, 0, 0);
+		e.transform.eulerAngles = new Vector3(0, 350, 0);
+		Assert.Equal(e.CurrentGridCase * GridElement.CaseScale.x, e.SnappedRealWorldPosition); // case 2: x 18
+		Assert.Equal(MovementDirection.LOOK_UP, e.GetCurrentOrientation());
+	}
+
+	[Fact]
 	public void ChestPaysByTheDifficultyOfItsSection()
 	{
 		StartRun(() => { GameConstants.SectionCountEASY = 1; GameConstants.ChestApparitionPercentage = 100; });
@@ -102,11 +129,14 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void ACaseJustPastTheSectionIsLeftOutOfItsMap()
+	public void ACaseJustOutsideTheSectionIsLeftOutOfItsMap()
 	{
-		MapSection s = World.Section("Edge Rock", SectionType.EASY,
-			sec => World.On(sec, new GameObject("Rock"), 0, World.SectionLength).AddComponent<Obstacle>(),
-			World.Rows(World.Plain, World.SectionLength));
+		MapSection s = World.Section("Edge Rock", SectionType.EASY, sec => {
+			World.On(sec, new GameObject("Rock"), 0, World.SectionLength).AddComponent<Obstacle>();
+			World.On(sec, new GameObject("Rock Before"), 0, -1).AddComponent<Obstacle>();
+			World.On(sec, new GameObject("Wall"), 1, World.SectionLength).AddComponent<Breakable>();
+			World.On(sec, new GameObject("Wall Before"), 1, -1).AddComponent<Breakable>();
+		}, World.Rows(World.Plain, World.SectionLength));
 		Assert.All(s.m_CachedStaticObstacle, c => Assert.Equal(CaseType.FREE, c));
 	}
 }
