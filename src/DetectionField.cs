@@ -32,11 +32,21 @@ public class DetectionField : MonoBehaviour
         {
             detectionCase.DisableSelfAndHideChildren();
         }
+
+        foreach (DetectionFieldSpecialCase detectionCase in SpecialCases)
+        {
+            detectionCase.DisableSelfAndHideChildren();
+        }
     }
 
     public void HideSelfAndChildren()
     {
         foreach (DetectionFieldCase detectionCase in FirstRow)
+        {
+            detectionCase.HideSelfAndHideChildren();
+        }
+
+        foreach (DetectionFieldSpecialCase detectionCase in SpecialCases)
         {
             detectionCase.HideSelfAndHideChildren();
         }
@@ -72,15 +82,14 @@ public class DetectionField : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps the y rotation to the nearest grid direction: below 45 is up, below 135 right, below
-    /// 225 down, and the rest left.
+    /// Maps the y rotation to the nearest grid direction: below 45 or from 315 is up, below 135
+    /// right, below 225 down, and the rest left.
     /// </summary>
     protected void UpdateCurrentOrientation()
     {
-        // Angles from 315 up to 360 fall to left, not up.
         float yRot = transform.eulerAngles.y;
 
-        if (yRot < 45)
+        if (yRot < 45 || yRot >= 315)
             CurrentOrientation = Vector2.up;
         else if (yRot < 135)
             CurrentOrientation = Vector2.right;
@@ -94,7 +103,7 @@ public class DetectionField : MonoBehaviour
     {
         if (DEBUG_ShowLog)
         {
-            CurrentOrientation.ToString();
+            Debug.Log(CurrentOrientation.ToString());
         }
     }
 }

@@ -123,6 +123,7 @@ public class Enemy : MovableObject
 
         //Events setup
         Bomb.OnDetonation += OnBombDetonation;
+        GridSound.OnSoundPlay += OnSoundPlayed;
 
         //Enable automatic path following
         TryFindPathToNextPatrolStep();
@@ -335,8 +336,8 @@ public class Enemy : MovableObject
 
     /// <summary>
     /// loudness is cast to int as a case radius: a sound within that distance makes this enemy
-    /// suspicious and sends it to the sound's case. The subscription is removed in TryKill(bool);
-    /// no subscription appears in this class.
+    /// suspicious and sends it to the sound's case. Subscribed in Start, removed in TryKill(bool)
+    /// or when the enemy is destroyed.
     /// </summary>
     private void OnSoundPlayed(SoundLoudness loudness, int x, int y, int z)
     {
@@ -349,6 +350,11 @@ public class Enemy : MovableObject
             //Go to sound origin
             InsertTemporaryPatrolStep(x, y, z);
         }
+    }
+
+    private void OnDestroy()
+    {
+        GridSound.OnSoundPlay -= OnSoundPlayed;
     }
 
     /// <summary>
@@ -815,6 +821,7 @@ public class Enemy : MovableObject
         if (step != null)
         {
             CancelInvoke("MoveToNextPathStep");
+            CancelInvoke("ArrivedAtCurrentDestination");
             PatrolSteps.Insert(currentPathStepIndex, step);
 
             TryFindPathToNextPatrolStep();

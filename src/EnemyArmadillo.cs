@@ -135,6 +135,7 @@ public class EnemyArmadillo : Enemy
         if (step != null)
         {
             CancelInvoke("MoveToNextPathStep");
+            CancelInvoke("ArrivedAtCurrentDestination");
             PatrolSteps.Insert(currentPathStepIndex, step);
 
             TryFindPathToNextPatrolStep();

@@ -23,7 +23,7 @@ public class PU_Camo : PowerUp {
         PlayerControl.Instance.StartEnemyCostume();
         CurrentChrono.Init(Duration,CancelPowerUp);
 
-        // The display never stops repeating, even after the timer ends.
+        // Repeats until CancelPowerUp, when the timer ends.
         InvokeRepeating("UpdateTimerDisplay",0f,.25f);
 
     }
@@ -36,6 +36,8 @@ public class PU_Camo : PowerUp {
 
     public void CancelPowerUp()
     {
+        CancelInvoke("UpdateTimerDisplay");
+        PowerUpTimer.Instance.DisplayTime(0, true);
         SoundManager.Instance.Play(SoundManager.Instance.CamoEnd);
         PlayerControl.Instance.StopEnemyCostume();
     }

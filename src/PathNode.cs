@@ -80,8 +80,7 @@ public class PathNode {
 
         for (int i = 0; i<pList.Count; i++)
         {
-            // The label reads "Step 1" for every node.
-            Debug.Log("Step 1 : " + pList[i].X + " " + pList[i].Y + " " + pList[i].Z);
+            Debug.Log("Step " + (i + 1) + " : " + pList[i].X + " " + pList[i].Y + " " + pList[i].Z);
         }
     }
 

@@ -23,11 +23,15 @@ public class Trap : Snappable {
     void Start () {
         m_MapManager = MapManager.Instance;
 
-        // Subscribes in Start and never unsubscribes, so the handler keeps running for every move.
+        // Subscribes in Start; OnDestroy unsubscribes.
         PlayerControl.OnPlayerMovement += TryDetectPlayer;
         if (m_MapManager == null) {
             Debug.LogError("well fuck");
         }
+    }
+
+    private void OnDestroy() {
+        PlayerControl.OnPlayerMovement -= TryDetectPlayer;
     }
 
     public virtual void TryDetectPlayer() {

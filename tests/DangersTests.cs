@@ -53,11 +53,28 @@ public class DangersTests : GameTest
 		Assert.Contains("screen: 2\n", shown);
 	}
 
+	/// <summary>
+	/// A special sight case on the enemy's field, (x, z) cases from it, standing in for the case affected.
+	/// </summary>
+	static DetectionFieldSpecialCase SpecialCase(Enemy e, int x, int z, DetectionFieldCase affected)
+	{
+		DetectionFieldSpecialCase special = Kit.Add<DetectionFieldSpecialCase>("Special", e.m_FieldOfDetection.transform);
+		special.transform.localPosition = new Vector3(x, 0, z) * GridElement.CaseScale.x;
+		special.m_AffectedCase = affected;
+		special.SetRoot(e.m_FieldOfDetection);
+		e.m_FieldOfDetection.SpecialCases.Add(special);
+		return special;
+	}
+
 	[Fact]
 	public void MovingOntoAGuardKillsItButNotACrow()
 	{
 		Begin(() => Dangers.Guards, EventType.KILL_ENEMY);
-		Do("swipe up", "wait 1", "swipe up", "wait 2");
+		DetectionFieldSpecialCase special = SpecialCase(Guard("Guard"), 1, 1, Guard("Guard").m_FieldOfDetection.FirstRow[0]);
+		Do("swipe up", "wait 1");
+		Assert.True(special.gameObject.activeSelf);
+		Do("swipe up", "wait 2");
+		Assert.False(special.gameObject.activeSelf); // the dead guard's field hides its special case too
 		Assert.Equal(new Vector3(0, 0, 5), Player);
 		Assert.Equal(EnemyState.DEAD, Guard("Guard").CurrentState);
 		Assert.Equal(1, GameManager.Instance.CurrentSession.EnemiesKilled);
@@ -138,5 +155,38 @@ public class DangersTests : GameTest
 		Begin(() => Dangers.Guards);
 		GameConstants.OrbOnKillPercentage = 100;
 		Assert.Contains("Score: 102\n", Do("swipe up", "wait 1", "swipe up", "wait 3", "look"));
+	}
+
+	[Fact]
+	public void SightFollowsTheFacingAndStopsAtABush()
+	{
+		Begin(() => Dangers.Hiding);
+		Enemy tower = Guard("Watchtower");
+		DetectionFieldSpecialCase special = SpecialCase(tower, 0, 3, tower.m_FieldOfDetection.FirstRow[0]);
+		tower.transform.eulerAngles = new Vector3(0, 340, 0); // nearly up
+		Do("swipe right", "wait 1");
+		Assert.Equal(Vector2.up, tower.m_FieldOfDetection.CurrentOrientation);
+		Assert.True(special.gameObject.activeSelf); // on (3, 8)
+		tower.transform.eulerAngles = new Vector3(0, 270, 0);
+		Do("swipe left", "wait 1");
+		Assert.False(special.gameObject.activeSelf); // on the bush (0, 5)
+		Assert.False(GameManager.Instance.GameIsOver);
+	}
+
+	[Fact]
+	public void GuardsHearASoundAndWalkToIt()
+	{
+		Begin(() => Dangers.Patrol);
+		Enemy guard = Guard("Patrol Guard");
+		Do("swipe right", "wait 1", "swipe right", "wait 1.25"); // the player on (2, 3), the sound (Shift + Left + L) on (1, 3)
+		Assert.Contains("Patrol Guard I HEARD THAT!", Do("key LeftShift LeftArrow L"));
+		Assert.Equal(EnemyState.SUSPICIOUS, guard.CurrentState);
+		Do("wait 3.25");
+		Assert.Equal(new Vector3(1, 0, 3), guard.CurrentGridCase);
+		Do("wait 0.5", "key LeftShift LeftArrow L", "wait 3.5");
+		Assert.Equal(new Vector3(0, 0, 5), guard.CurrentGridCase); // a second sound while it waits there: back at its pace
+		Assert.False(GameManager.Instance.GameIsOver);
+		Do("click DEBUG Retry", "wait 2", "click Play", "wait 1", "swipe right", "wait 1", "swipe right", "wait 1");
+		Assert.Contains("Patrol Guard I HEARD THAT!", Do("key LeftShift LeftArrow L")); // the guards of the run before no longer listen
 	}
 }
