@@ -47,6 +47,11 @@ public class Button_AvailablePowerUp : MonoBehaviour
         PowerUpManager.OnPowerUpChange += UpdateButtonState;
     }
 
+    private void OnDestroy()
+    {
+        PowerUpManager.OnPowerUpChange -= UpdateButtonState;
+    }
+
     public void Action()
     {
         bool Used = PowerUpManager.Instance.TryUseAvailablePowerUp();

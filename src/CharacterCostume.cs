@@ -64,8 +64,8 @@ public class CharacterCostume : Unlockable
     
     public bool IsColorSchemeUnlocked(int i)
     {
-        // i equal to Count gets past this test.
-        if (i > m_AvailableColorSchemes.Count)
+        // Only the indexes of existing schemes get past this test.
+        if (i >= m_AvailableColorSchemes.Count)
         {
             Debug.LogError(name + " Unknown colorscheme index : " + i);
             return false;

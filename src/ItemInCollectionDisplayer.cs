@@ -6,15 +6,20 @@ public class ItemInCollectionDisplayer : MonoBehaviour
 	public string UniqueItemIdToDisplay; //Set this is the unique item in the resource list (in the inspector) that we want to display
 
 	private ItemInCollection m_ToDisplay;
-	private GameObject m_ItemCountDisplayer;
-	private Text m_ItemCount;
-	private GameObject m_SellButtonGO;
+	public GameObject m_ItemCountDisplayer;
+	public Text m_ItemCount;
+	public GameObject m_SellButtonGO;
 
 	// Use this for initialization
 	void Start () 
 	{
 		//Listen to Collection updates
 		UserCollection.OnCollectionUpdate += this.HandleOnCollectionUpdate;
+	}
+
+	void OnDestroy ()
+	{
+		UserCollection.OnCollectionUpdate -= this.HandleOnCollectionUpdate;
 	}
 
 	/// <summary>

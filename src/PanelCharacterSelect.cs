@@ -55,6 +55,10 @@ public class PanelCharacterSelect : Panel {
         UserCollection.OnCollectionUpdate += UpdateLocks;
     }
 
+    private void OnDestroy() {
+        UserCollection.OnCollectionUpdate -= UpdateLocks;
+    }
+
     public void UpdateLocks() {
         
         foreach (CarouselCharacterCostume costume in CostumesInUI) {
@@ -77,11 +81,18 @@ public class PanelCharacterSelect : Panel {
     /// <summary>
     /// Chooses the action button label from the selected costume: Equip if unlocked, Get if in-app
     /// purchase is blocked, otherwise the store's localized price, or Buy when no price is known;
-    /// the palette then shows the costume's colour schemes.
+    /// the palette then shows the costume's colour schemes. A selection without a costume hides the
+    /// button and the swatches.
     /// </summary>
     public void UpdateUI()
     {
         CarouselCharacterCostume currentCostume = CharacterCarousel.GetCurrentSelectedElement().gameObject.GetComponent<CarouselCharacterCostume>();
+
+        if (currentCostume == null) {
+            m_BuyEquipButton.transform.parent.gameObject.SetActive(false);
+            palette.SetColors(string.Empty, new List<Color>(), ChangeColor);
+            return;
+        }
 
         if (currentCostume != null && currentCostume.linkedCostume.IsUnlocked)
 		{
@@ -154,7 +165,7 @@ public class PanelCharacterSelect : Panel {
             FXManager.Instance.PlayFeedbackText("Can't be bought");
         }
 
-        else {
+        else if (currentCostume != null) {
             if (GoogleAnalyticsV3.instance != null)
             {
                 GoogleAnalyticsV3.instance.LogEvent("Costume", "Click Buy Costume", currentCostume.linkedCostume.ItemRealId, 1);
@@ -257,7 +268,7 @@ public class PanelCharacterSelect : Panel {
             // The shake tween is not restarted while one is running; the field becomes usable
             // again when it ends.
             if(!LeanTween.isTweening(m_UseACodeField.gameObject)) {
-                LeanTween.moveLocalX(m_UseACodeField.gameObject, transform.localPosition.x + 5, 0.05f).setLoopPingPong(3).setOnComplete(delegate() {
+                LeanTween.moveLocalX(m_UseACodeField.gameObject, m_UseACodeField.transform.localPosition.x + 5, 0.05f).setLoopPingPong(3).setOnComplete(delegate() {
                     m_UseACodeField.text = "Use a Code";
                     m_UseACodeField.interactable = true;
                 });
@@ -307,7 +318,7 @@ public class PanelCharacterSelect : Panel {
             
 
                 if(!LeanTween.isTweening(m_UseACodeField.gameObject)) {
-                    LeanTween.moveLocalX(m_UseACodeField.gameObject, transform.localPosition.x + 5, 0.05f).setLoopPingPong(3).setOnComplete(delegate() {
+                    LeanTween.moveLocalX(m_UseACodeField.gameObject, m_UseACodeField.transform.localPosition.x + 5, 0.05f).setLoopPingPong(3).setOnComplete(delegate() {
                         m_UseACodeField.text = "Use a Code";
                         m_UseACodeField.interactable = true;
                     });
@@ -321,7 +332,7 @@ public class PanelCharacterSelect : Panel {
         
 
             if(!LeanTween.isTweening(m_UseACodeField.gameObject)) {
-                LeanTween.moveLocalX(m_UseACodeField.gameObject, transform.localPosition.x + 5, 0.05f).setLoopPingPong(3).setOnComplete(delegate() {
+                LeanTween.moveLocalX(m_UseACodeField.gameObject, m_UseACodeField.transform.localPosition.x + 5, 0.05f).setLoopPingPong(3).setOnComplete(delegate() {
                     m_UseACodeField.text = "Use a Code";
                     m_UseACodeField.interactable = true;
                 });

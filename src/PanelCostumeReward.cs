@@ -53,6 +53,7 @@ public class PanelCostumeReward : MonoBehaviour {
 		currentDisplayedCostumeGO.SetActive(true);
 
 		//Find the selected color scheme
+		currentDisplayedCharacterColor = null;
 		foreach(CharacterColor each in currentDisplayedCostume.characterColors)
 		{
 			if(each.ItemRealId == colorSchemeId)

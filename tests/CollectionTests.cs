@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -98,6 +99,7 @@ public class CollectionTests : GameTest
 	public void LotteryRewardIsGrantedOnceAndShown()
 	{
 		Start("{\"CurrentMoney\":1000}");
+		Do("click Button_Characters", "wait 1", "click Button_BackFromCharacters", "click DEBUG Retry", "wait 2"); // the character panel opened, then its scene reloaded
 		Do("click Button_Lottery", "wait 1");
 		Assert.Equal(Color.white, GameObject.Find("Button_BuyParchment").GetComponent<UnityEngine.UI.Image>().color); // 1000 is enough
 		Do("click Button_BuyParchment", "wait 1");
@@ -110,6 +112,8 @@ public class CollectionTests : GameTest
 		string won = System.Array.Find(prizes, UserCollection.Instance.IsItemUnlocked);
 		Assert.Single(prizes, UserCollection.Instance.IsItemUnlocked);
 		Assert.Contains(won == "hood" ? "Reward Name: hood\n" : "Reward Name: New color for:\\nshino\n", output);
+		System.Delegate update = (System.Delegate)typeof(UserCollection).GetField("OnCollectionUpdate", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		Assert.True(update == null || System.Array.TrueForAll(update.GetInvocationList(), d => (Object)d.Target)); // no destroyed panel listens
 		Do("click Button_EquipReward");
 		Assert.True(PlayerControl.Instance.m_Costume.IsUnlocked); // a colour reward wears only a costume held
 		Assert.Contains("Money: 0\n", Do("click Button_Lottery", "wait 1", "click Button_BuyParchment", "wait 1", "look")); // a second parchment
