@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The run's dangers (issue 7): guards with their patrol steps and vision cells (a patrolling guard, an armored
+/// The run's dangers: guards with their patrol steps and vision cells (a patrolling guard, an armored
 /// guard, a crow, a watchtower, a water guard), hiding places, water, obstacles, a breakable wall and the four
 /// traps, in sections of their own drawn with the EASY ones; and the prefabs the game loads by name
 /// ("Patrol Step", "Temporary Patrol Step", "Armadillo Step", "Bomb"; World registers "PICKABLES/Orb Score").

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The debug tools the gameplay scenes hold (issue 13): a debug overlay on the canvas (FPS label, grid information
+/// The debug tools the gameplay scenes hold: a debug overlay on the canvas (FPS label, grid information
 /// texts, a retry button, keyboard shortcuts), the theme enforcer, a look-at camera, and the TEST harness with the
 /// medals manager.
 /// </summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Settings, language, rating, sharing, leaderboard, remote config, usage metrics and quit (issue 12):
+/// Settings, language, rating, sharing, leaderboard, remote config, usage metrics and quit:
 /// a settings area and a rate button on the main menu, the rate screen (15), the quit screen (16), the share button
 /// on the game over screen, and the managers kept across loads (made once, at the first load).
 /// </summary>

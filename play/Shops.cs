@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Power-ups and shops (issue 8): a power-up spot and the teleport entrance on the start section, the shop
+/// Power-ups and shops: a power-up spot and the teleport entrance on the start section, the shop
 /// entrance in the shop sections, the teleport end points in the transitions, the "PLAYER CLONE" and "Ninja Log"
 /// prefabs; the power-up manager, the HUD's power-up button and timer, the power-up shop (8) and the teleport shop (13).
 /// </summary>

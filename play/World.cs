@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// The world of a gameplay scene (issue 6): the managers, the EventSystem, the player, the camera, the map
+/// The world of a gameplay scene: the managers, the EventSystem, the player, the camera, the map
 /// with its section collection and plain sections, the theme, the in-game screen and the main menu.
 /// Other parts add their sections with Section/Special and place objects with On, Orb and Chest.
 /// </summary>

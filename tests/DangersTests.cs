@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4-8 (issue 7): an endless run opening on one of the dangers' sections (World.StartSection), the player on (0, 3).
+/// Jobs 4-8: an endless run opening on one of the dangers' sections (World.StartSection), the player on (0, 3).
 /// </summary>
 public class DangersTests : GameTest
 {

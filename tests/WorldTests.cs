@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2, 3 and 9 (issue 6): the endless map, moves on the grid, pickups; and the map rules they rest on.
+/// Jobs 2, 3 and 9: the endless map, moves on the grid, pickups; and the map rules they rest on.
 /// </summary>
 public class WorldTests : GameTest
 {
