@@ -64,9 +64,9 @@ public class Carousel : MonoBehaviour {
 	/// Maps the normalized x position to the nearest index. With 5 elements, x = 0.6 gives 0.6 * 4
 	/// + 0.5 = 2.9, which truncates to index 2.
 	/// </summary>
-	public void OnValueChanged(Vector2 nv)
+	public void OnValueChanged(Vector2 normalizedPosition)
 	{
-		HighlightedElementIndex = (int) (Mathf.Clamp01 (nv.x) * (float)(m_ElementsInCarousel.Count - 1) + .5f);
+		HighlightedElementIndex = (int) (Mathf.Clamp01 (normalizedPosition.x) * (m_ElementsInCarousel.Count - 1) + .5f);
 		// The sound, the name label and the callback fire only when the index changes, not on
 		// every scroll tick.
 		if (HighlightedElementIndex != lastHighlightedElementIndex) {
@@ -152,17 +152,17 @@ public class Carousel : MonoBehaviour {
 		m_ScrollRect.velocity = Vector2.zero;
 		float scrollPos = m_ScrollRect.horizontalNormalizedPosition;
 		// Needs at least two elements; with one, this divides by zero.
-		float step = 1f / ((float)m_ElementsInCarousel.Count - 1);
+		float step = 1f / (m_ElementsInCarousel.Count - 1);
 
 		// Truncating gives the stop at or below the current position.
-		float leftVal = (int)(scrollPos / step);
-		float leftDelta = leftVal * step;
-		float rightDelta = (leftVal + 1) * step;
+		float stopIndex = (int)(scrollPos / step);
+		float leftStop = stopIndex * step;
+		float rightStop = (stopIndex + 1) * step;
 
-		if ((scrollPos - leftDelta) < (rightDelta - scrollPos)) {
-			SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, leftDelta,SnapDuration).id;
+		if ((scrollPos - leftStop) < (rightStop - scrollPos)) {
+			SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, leftStop,SnapDuration).id;
 		} else {
-			SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, rightDelta,SnapDuration).id;
+			SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, rightStop,SnapDuration).id;
 		}
 	}
 
@@ -174,12 +174,12 @@ public class Carousel : MonoBehaviour {
 		LeanTween.cancel (SnapLTid);
 		m_ScrollRect.velocity = Vector2.zero;
 		float scrollPos = m_ScrollRect.horizontalNormalizedPosition;
-		float step = 1f / ((float)m_ElementsInCarousel.Count - 1);
+		float step = 1f / (m_ElementsInCarousel.Count - 1);
 
-		float leftVal = (int)(scrollPos / step);
-		float leftDelta = leftVal * step;
+		float stopIndex = (int)(scrollPos / step);
+		float leftStop = stopIndex * step;
 
-		SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, leftDelta,SnapDuration).id;
+		SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, leftStop,SnapDuration).id;
 	}
 
 	/// <summary>
@@ -191,17 +191,17 @@ public class Carousel : MonoBehaviour {
 		LeanTween.cancel (SnapLTid);
 		m_ScrollRect.velocity = Vector2.zero;
 		float scrollPos = m_ScrollRect.horizontalNormalizedPosition;
-		float step = 1f / ((float)m_ElementsInCarousel.Count - 1);
+		float step = 1f / (m_ElementsInCarousel.Count - 1);
 
-		float leftVal = (int)(scrollPos / step);
-		float rightDelta = (leftVal + 1) * step;
+		float stopIndex = (int)(scrollPos / step);
+		float rightStop = (stopIndex + 1) * step;
 
-		SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, rightDelta,SnapDuration).id;
+		SnapLTid = LeanTween.value (gameObject, setScroll, scrollPos, rightStop,SnapDuration).id;
 	}
 
-	public void setScroll(float a )
+	public void setScroll(float position )
 	{
-		m_ScrollRect.horizontalNormalizedPosition = a;
+		m_ScrollRect.horizontalNormalizedPosition = position;
 	}
 
 	/// <summary>
