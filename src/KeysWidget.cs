@@ -36,9 +36,9 @@ public class KeysWidget : MonoBehaviour
 
 	}
 
-	public void DisplayKeysCount(int n, int total)
+	public void DisplayKeysCount(int earned, int total)
 	{
-		m_KeysCount.text = n.ToString() + "/" + total;
+		m_KeysCount.text = earned.ToString() + "/" + total;
 	}
 		
 	/// <summary>

@@ -54,13 +54,13 @@ public class LotteryManager : MonoBehaviour {
 		System.DateTime cur_time = System.DateTime.Now;
 		// Reseeding from the clock changes the global Unity random state for every other caller.
 		UnityEngine.Random.seed = (int)cur_time.Ticks;
-		float r1 = UnityEngine.Random.value;
+		float roll = UnityEngine.Random.value;
 		float previousStep = 0;
 		RewardType selectedRewardType = RewardType.UNDEFINED;
 		RewardType currentType = RewardType.UNDEFINED;
 		foreach(KeyValuePair<RewardType, float> element in this.rewardSteps){
 			currentType = element.Key;
-			if(r1 > element.Value) {
+			if(roll > element.Value) {
 				selectedRewardType = currentType;
 				previousStep += element.Value;
 			} else {

@@ -257,7 +257,7 @@ public class PanelCharacterSelect : Panel {
 
 
         // The code is kept so the asynchronous result can mark this exact code as used.
-        this.lastUsedCode = code;
+        lastUsedCode = code;
 
         // A code already redeemed is rejected locally, without asking the server.
         if(UserCollection.Instance.HasCodeBeenUsed(code)) {
@@ -288,28 +288,28 @@ public class PanelCharacterSelect : Panel {
     /// Server callback: a non-empty reward is either an unlockable item or an orb amount; anything
     /// else is shown as an error.
     /// </summary>
-    public void codeResult(CharacterScoreManager.ValidateTokenResult v) {
+    public void codeResult(CharacterScoreManager.ValidateTokenResult result) {
 
         Debug.LogError("CALLBACK");
 
-        if(! string.IsNullOrEmpty ( v.errorMessage ) ) { 
-            Debug.Log("Token Error message : " + v.errorMessage + " reward : " + v.reward);
+        if(! string.IsNullOrEmpty ( result.errorMessage ) ) { 
+            Debug.Log("Token Error message : " + result.errorMessage + " reward : " + result.reward);
         }
         
-        if (!string.IsNullOrEmpty( v.reward )) {
+        if (!string.IsNullOrEmpty( result.reward )) {
             m_UseACodeField.text = "Use a code";
             m_UseACodeField.interactable = true;
 
-            if (GameConstants.RewardCodeIsUnlockable(v.reward)) {
+            if (GameConstants.RewardCodeIsUnlockable(result.reward)) {
                 UIGameplayController.Instance.ShowScreen(UiScreenId.PARCHMENT);
-			    PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(v.reward)));
-			    UserCollection.Instance.AddItemToCollection(v.reward);
+			    PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(result.reward)));
+			    UserCollection.Instance.AddItemToCollection(result.reward);
                 // A code is marked as used only after a reward has actually been granted.
                 UserCollection.Instance.CodeHasBeenUsed(lastUsedCode);
             }
-            else if ( GameConstants.GetRewardOrbAmount( v.reward ) > 0) {
+            else if ( GameConstants.GetRewardOrbAmount( result.reward ) > 0) {
                 UIGameplayController.Instance.ShowScreen(UiScreenId.PARCHMENT);
-                PanelLottery.Instance.ShowParchment(new Reward(GameConstants.GetRewardOrbAmount(v.reward)));
+                PanelLottery.Instance.ShowParchment(new Reward(GameConstants.GetRewardOrbAmount(result.reward)));
                 UserCollection.Instance.CodeHasBeenUsed(lastUsedCode);
             }
             else {

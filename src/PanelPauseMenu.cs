@@ -33,17 +33,17 @@ public class PanelPauseMenu : Panel {
     /// progress feedback.
     /// </summary>
     public void UpdateChallengeDisplayers(bool inSilence) {
-        foreach (ChallengeDisplayer dis in ChallengeDisplayers) {
-            dis.DisplayInformations();
-            dis.DisplayProgression(inSilence);
+        foreach (ChallengeDisplayer displayer in ChallengeDisplayers) {
+            displayer.DisplayInformations();
+            displayer.DisplayProgression(inSilence);
         }
         lastCall = Time.time;
         ChallengesManager.Instance.SaveAllChallenges();
     }
 
     public void UpdateChallengeDisplayersInformation() {
-        foreach (ChallengeDisplayer dis in ChallengeDisplayers) {
-            dis.DisplayInformations();
+        foreach (ChallengeDisplayer displayer in ChallengeDisplayers) {
+            displayer.DisplayInformations();
         }
         lastCall = Time.time;
     }

@@ -53,7 +53,7 @@ public class PanelSuccessMission : Panel
 
 		if(m != null)
 		{
-			this.MissionToDisplay = m;
+			MissionToDisplay = m;
 
 			// A stored CompletionTime of -1 means the mission has no recorded best, so no "BEST"
 			// line is shown.
@@ -68,11 +68,11 @@ public class PanelSuccessMission : Panel
 		}
 
 		SessionTime.text = Toolbox.GetStringFromTime(sessionResult.CompletionTime);
-		this.CurrentSessionResult = sessionResult;
+		CurrentSessionResult = sessionResult;
 
 		// MissionToDisplay keeps its previous value when m is null, so the comparison then uses
 		// the last mission shown.
-		float oldR = MissionToDisplay.Result.CompletionTime;
+		float oldTime = MissionToDisplay.Result.CompletionTime;
 
 		NewHighScoreGO.SetActive(true);
 		// The badge is made active but scaled to zero, so it stays invisible unless the record
@@ -81,7 +81,7 @@ public class PanelSuccessMission : Panel
 
 		// A first completion (old best -1) always counts as a new record; otherwise the session
 		// must be strictly faster.
-		if(CurrentSessionResult.CompletionTime < oldR || oldR == -1)
+		if(CurrentSessionResult.CompletionTime < oldTime || oldTime == -1)
 		{
 			LeanTween.scale(NewHighScoreGO, new Vector3 (1.5f, 1.5f, 1.5f), 0.2f).setOnComplete
 			(

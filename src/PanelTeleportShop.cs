@@ -11,12 +11,12 @@ public class PanelTeleportShop : Panel
 	}
 
 	/// <summary>
-	/// n is compared as a percentage roll, so values of n below the threshold make the teleport
+	/// percentage is a roll, so values below the threshold make the teleport
 	/// offer free when an ad is ready.
 	/// </summary>
-	public void OpenPowerUpShopPanel(int n, int type)
+	public void OpenPowerUpShopPanel(int percentage, int type)
 	{
-		if(n < GameConstants.TeleportFreeWithAdPercentage && Advertisement.IsReady())
+		if(percentage < GameConstants.TeleportFreeWithAdPercentage && Advertisement.IsReady())
 		{
 			Button_SpecialOfferTeleport.FreeWithAd = true;
 		}

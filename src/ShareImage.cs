@@ -26,10 +26,10 @@ public class ShareImage : MonoBehaviour {
 		Instance = this;
 	}
 
-	public void shareImage(Texture2D t, int score)
+	public void shareImage(Texture2D texture, int score)
 	{
 		scoreToShare = score;
-		texToShare = t;
+		texToShare = texture;
 		// Requests made while a share is in progress are dropped, though the score and texture are
 		// still overwritten.
 		if (!isProcessing)
