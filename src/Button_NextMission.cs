@@ -41,7 +41,7 @@ public class Button_NextMission : MonoBehaviour
         // The button hides itself when there is no mission after the current one.
         if(NextMission == null)
         {
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 }

@@ -44,10 +44,10 @@ public class CarouselCharacterCostume : MonoBehaviour
 		{
 			// linkedCostume must be set, or Instantiate throws before the warning below is
 			// reached.
-			GameObject costume = GameObject.Instantiate (linkedCostume.gameObject) as GameObject;
+			GameObject costume = GameObject.Instantiate (linkedCostume.gameObject);
 			costume.SetActive (true);
 			Transform costumeTransform = costume.transform;
-			costumeTransform.SetParent (this.transform);
+			costumeTransform.SetParent (transform);
 			costumeTransform.localPosition = Vector3.zero;
 			costumeTransform.localRotation = Quaternion.identity;
 			// The copy is shown at half size inside the carousel slot.
@@ -56,7 +56,7 @@ public class CarouselCharacterCostume : MonoBehaviour
 			// rather than the new one.
 			uiCostume = GetComponentInChildren<CharacterCostume>();
 			if (uiCostume == null)
-				Debug.LogWarning ("[" + this.gameObject.name + "] Unable To Find CharacterCostume in children");
+				Debug.LogWarning ("[" + gameObject.name + "] Unable To Find CharacterCostume in children");
 		}
 
         if (linkedCostume != null && uiCostume != null)
@@ -69,7 +69,7 @@ public class CarouselCharacterCostume : MonoBehaviour
             Debug.LogWarning(" [CarouselCharacterCostume] Linked costume is null");
         }
 
-        characterColors = new System.Collections.Generic.List<CharacterColor>();
+        characterColors = new List<CharacterColor>();
 
         characterColors.Clear();
         // uiCostume is used without a null test, so a missing costume throws here.

@@ -51,7 +51,7 @@ public class CharacterCostume : Unlockable
     {
         // The list is cleared first, so calling this again does not add duplicates.
         m_RenderersUsingMaterial.Clear();
-        MeshRenderer[] rendList = this.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] rendList = GetComponentsInChildren<MeshRenderer>();
         foreach (MeshRenderer rend in rendList)
         {
             m_RenderersUsingMaterial.Add(rend);

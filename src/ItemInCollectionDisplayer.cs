@@ -14,12 +14,12 @@ public class ItemInCollectionDisplayer : MonoBehaviour
 	void Start () 
 	{
 		//Listen to Collection updates
-		UserCollection.OnCollectionUpdate += this.HandleOnCollectionUpdate;
+		UserCollection.OnCollectionUpdate += HandleOnCollectionUpdate;
 	}
 
 	void OnDestroy ()
 	{
-		UserCollection.OnCollectionUpdate -= this.HandleOnCollectionUpdate;
+		UserCollection.OnCollectionUpdate -= HandleOnCollectionUpdate;
 	}
 
 	/// <summary>

@@ -93,7 +93,7 @@ public class PanelLottery : Panel {
 			SetMoneyAmount(reward.money);
 
 			// Spreads the orb effects over 1.5 seconds, e.g. 10 money gives one orb every 0.15 s.
-			float intervalle = 1.5f / (float)reward.money;
+			float intervalle = 1.5f / reward.money;
 
 			OrbRewardWidget.Instance.DisplayOrbReward(reward.money);
 			// Money is credited one unit per scheduled OrbFX call, not all at once here.
@@ -158,7 +158,7 @@ public class PanelLottery : Panel {
 
 				if (GoogleAnalyticsV3.instance != null) {
 					// Logged after RemoveMoney, so the value is the balance after the purchase.
-					GoogleAnalyticsV3.instance.LogEvent ("Orb Flow", "Bought Parchment", string.Empty, (long)UserCollection.Instance.CurrentMoney);
+					GoogleAnalyticsV3.instance.LogEvent ("Orb Flow", "Bought Parchment", string.Empty, UserCollection.Instance.CurrentMoney);
 				}
 
 				Analytics.CustomEvent("Bought Parchment", new Dictionary<string, object>

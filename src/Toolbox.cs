@@ -10,7 +10,6 @@ public class Toolbox : MonoBehaviour {
     {
         System.TimeSpan timespan= System.TimeSpan.FromSeconds( time );
         // Only minutes and seconds are formatted; hours are dropped, so 3725 s gives "02:05".
-        string str = string.Format("{1:D2}:{2:D2}",timespan.Minutes,timespan.Seconds,timespan.Milliseconds/10);
-        return str;
+        return string.Format("{1:D2}:{2:D2}",timespan.Minutes,timespan.Seconds,timespan.Milliseconds/10);
     }
 }
