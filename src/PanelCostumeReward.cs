@@ -88,7 +88,7 @@ public class PanelCostumeReward : MonoBehaviour {
 			{"CurrentMoney", UserCollection.Instance.CurrentMoney}
 		});
 
-		// Coming through screen 6 returns two screens back, otherwise one.
+		// Coming through the character select screen returns two screens back, otherwise one.
 		if(UIGameplayController.Instance.LastDisplayedScreens.Contains(UiScreenId.CHARACTER_SELECT))
 		{
 			UIGameplayController.Instance.ShowPreviousScreen(2);

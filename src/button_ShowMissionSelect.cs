@@ -18,7 +18,7 @@ public class button_ShowMissionSelect : MonoBehaviour
 
 	/// <summary>
 	/// Logs the event to both analytics services, then fills the mission panel with the full pack
-	/// before showing screen 4.
+	/// before showing the mission select screen.
 	/// </summary>
 	public void Action()
 	{
