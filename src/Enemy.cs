@@ -341,10 +341,10 @@ public class Enemy : MovableObject
     /// </summary>
     private void OnSoundPlayed(SoundLoudness loudness, int x, int y, int z)
     {
-        int distTree = this.DistanceFromGridCase(x, y, z);
-        if (distTree <= (int)loudness)
+        int distance = this.DistanceFromGridCase(x, y, z);
+        if (distance <= (int)loudness)
         {
-            Debug.LogError(string.Format(name +" I HEARD THAT! from {0} with distance {1} and loudness {2}", CurrentGridCase, distTree, (int)loudness));
+            Debug.LogError(string.Format(name +" I HEARD THAT! from {0} with distance {1} and loudness {2}", CurrentGridCase, distance, (int)loudness));
             BecomeSuspicious();
 
             //Go to sound origin
@@ -362,8 +362,8 @@ public class Enemy : MovableObject
     /// </summary>
     private void OnBombDetonation(int x, int y, int z, int blastRadius)
     {
-        int distTree = this.DistanceFromGridCase(x, y, z);
-        if (distTree <= blastRadius)
+        int distance = this.DistanceFromGridCase(x, y, z);
+        if (distance <= blastRadius)
         {
             this.TryKill(true);
         }
@@ -804,15 +804,15 @@ public class Enemy : MovableObject
     {
         if (PatrolSteps.Count == 0)
         {
-			GameObject GO1 = (GameObject)Instantiate(Resources.Load("Patrol Step"), transform.position, Quaternion.identity);
-            MovablePathStep step1 = GO1.GetComponent<MovablePathStep>();
-            if (step1 != null)
+			GameObject returnStepGO = (GameObject)Instantiate(Resources.Load("Patrol Step"), transform.position, Quaternion.identity);
+            MovablePathStep returnStep = returnStepGO.GetComponent<MovablePathStep>();
+            if (returnStep != null)
             {
 
                 // Assumes the prefab's action list has at least one entry.
-                step1.m_ActionsOnStepReached[0] = GetCurrentOrientation();
+                returnStep.m_ActionsOnStepReached[0] = GetCurrentOrientation();
                 CancelInvoke("MoveToNextPathStep");
-                PatrolSteps.Insert(currentPathStepIndex, step1);
+                PatrolSteps.Insert(currentPathStepIndex, returnStep);
             }
         }
 			

@@ -109,8 +109,8 @@ public class EnemyArmadillo : Enemy
 
             if (m_MainPath != null && m_MainPath.Count > 0)
             {
-                PathNode nextPath = m_MainPath[0];
-                Vector3 relativeMovement = new Vector3(nextPath.X - CurrentGridCase.x, nextPath.Y - CurrentGridCase.y, nextPath.Z - CurrentGridCase.z);
+                PathNode nextStep = m_MainPath[0];
+                Vector3 relativeMovement = new Vector3(nextStep.X - CurrentGridCase.x, nextStep.Y - CurrentGridCase.y, nextStep.Z - CurrentGridCase.z);
 
                 TryMoveToCaseRelative(relativeMovement);
 

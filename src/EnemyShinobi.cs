@@ -27,8 +27,8 @@ public class EnemyShinobi : Enemy
         {
             if (m_MainPath != null && m_MainPath.Count > 0)
             {
-                PathNode nextPath = m_MainPath[0];
-                Vector3 relativeMovement = new Vector3(nextPath.X - CurrentGridCase.x, nextPath.Y - CurrentGridCase.y, nextPath.Z - CurrentGridCase.z);
+                PathNode nextStep = m_MainPath[0];
+                Vector3 relativeMovement = new Vector3(nextStep.X - CurrentGridCase.x, nextStep.Y - CurrentGridCase.y, nextStep.Z - CurrentGridCase.z);
 
                 // When already on the target the teleport is skipped, but the node is still used
                 // up and ends the path on the next call.
