@@ -26,8 +26,7 @@ public class Button_AvailablePowerUp : MonoBehaviour
         {
             if (!wp_cached)
             {
-                Vector3 v = GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
-                m_WorldPosition = v;
+                m_WorldPosition = GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
                 wp_cached = true;
             }
             return m_WorldPosition;

@@ -82,10 +82,8 @@ public class DetectionFieldCase : GridElement
 
         // Offset from the root in whole cells; for example a local x of 2 with an inverse scale of
         // 0.5 gives 1.
-        Vector2 newOffset = new Vector2(Mathf.RoundToInt(transform.localPosition.x * CaseScaleInv.x),
+        m_RootCaseOffset = new Vector2(Mathf.RoundToInt(transform.localPosition.x * CaseScaleInv.x),
                                         Mathf.RoundToInt(transform.localPosition.z * CaseScaleInv.z));
-
-        m_RootCaseOffset = newOffset;
 
         OPTIM_RootOffsetX = Mathf.RoundToInt(transform.localPosition.x * CaseScaleInv.x);
         OPTIM_RootOffsetZ = Mathf.RoundToInt(transform.localPosition.z * CaseScaleInv.z);

@@ -29,8 +29,6 @@ public class EnemyWatchtower : Enemy
 
         m_rotationTargetGO.SetActive(false);
 
-        bool success = base.TryKill(forceKill);
-
-        return success;
+        return base.TryKill(forceKill);
     }
 }
