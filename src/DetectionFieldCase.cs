@@ -100,11 +100,11 @@ public class DetectionFieldCase : GridElement
     /// </summary>
     public void UpdateRealGridCase(int x, int y, int z)
     {
-        Vector2 o = RootDetectionField.CurrentOrientation;
+        Vector2 orientation = RootDetectionField.CurrentOrientation;
         
-        if (o.x != 0)
+        if (orientation.x != 0)
         {
-            if (o.x > 0)
+            if (orientation.x > 0)
             {
                 OPTIM_CurrentGridCaseX = x + OPTIM_RootOffsetZ;
                 OPTIM_CurrentGridCaseY = y;
@@ -119,7 +119,7 @@ public class DetectionFieldCase : GridElement
         }
         else
         {
-            if (o.y > 0)
+            if (orientation.y > 0)
             {
                 OPTIM_CurrentGridCaseX = x + OPTIM_RootOffsetX;
                 OPTIM_CurrentGridCaseY = y;

@@ -52,8 +52,8 @@ public class PU_Clone : PowerUp {
         original.enabled = false;
 
         PlayerControl originalPlayer = PlayerControl.Instance;
-        Vector3 temp = GridElement.GetRealWorldPositionFromGridCase(PlayerControl.CachedGridCase + new Vector3(0,0,1));
-        GameObject go = (GameObject) Instantiate(Resources.Load("PLAYER CLONE"),temp,Quaternion.identity);
+        Vector3 clonePosition = GridElement.GetRealWorldPositionFromGridCase(PlayerControl.CachedGridCase + new Vector3(0,0,1));
+        GameObject go = (GameObject) Instantiate(Resources.Load("PLAYER CLONE"),clonePosition,Quaternion.identity);
         go.GetComponent<PlayerClone>().SpoofPlayerControlEvents = originalPlayer;
 
         chrono = this.gameObject.AddComponent<Chronometer>();

@@ -52,8 +52,8 @@ public class PathNode {
             return false;
         }
 
-        PathNode temp = obj as PathNode;
-        if (temp == null)
+        PathNode other = obj as PathNode;
+        if (other == null)
         {
             return false;
         }
@@ -61,7 +61,7 @@ public class PathNode {
         {
             // Only coordinates count, so the same case reached by two routes is one node;
             // GetHashCode is not overridden to match.
-            return (X == temp.X) && (Y == temp.Y) && (Z == temp.Z);
+            return (X == other.X) && (Y == other.Y) && (Z == other.Z);
         }
     }
     // Distance from node to target by ignoring obstacles
@@ -70,8 +70,8 @@ public class PathNode {
     {
         // Manhattan distance on X and Z only; height Y is ignored. From (0,0,0) to (2,5,3) gives 5
         // cases, cost 50.
-        int xDistance = Mathf.Abs(X - destination.X) + Mathf.Abs(Z - destination.Z);
-        return xDistance * 10;
+        int distance = Mathf.Abs(X - destination.X) + Mathf.Abs(Z - destination.Z);
+        return distance * 10;
     }
 
     public void PrintFullPath()

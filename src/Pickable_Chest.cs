@@ -45,15 +45,15 @@ public class Pickable_Chest : Pickable {
 	/// <summary>
 	/// A null or unknown section falls back to 5 orbs.
 	/// </summary>
-	public static int SetOrbCountFromDifficulty(MapSection s)
+	public static int SetOrbCountFromDifficulty(MapSection section)
 	{
-		if(s == null)
+		if(section == null)
 		{
 			Debug.LogError("Section is null. Can't set orbs in chest");
 			return 5;
 
 		}
-		switch (s.m_SectionType) 
+		switch (section.m_SectionType) 
 		{
 			case SectionType.EASY:
 				return 5;

@@ -53,28 +53,28 @@ public class PowerUpPlaceHolder : Snappable {
         switch (puType)
         {
             case PowerUpType.PU_CAMO:
-                PowerUp temPU = gameObject.AddComponent<PU_Camo>();
-                temPU.Appearance = this;
-                temPU.Duration = duration;
+                PowerUp powerUp = gameObject.AddComponent<PU_Camo>();
+                powerUp.Appearance = this;
+                powerUp.Duration = duration;
                 break;
             case PowerUpType.PU_CLONE:
-                temPU = gameObject.AddComponent<PU_Clone>();
-                temPU.Appearance = this;
-                temPU.Duration = duration;
+                powerUp = gameObject.AddComponent<PU_Clone>();
+                powerUp.Appearance = this;
+                powerUp.Duration = duration;
                 break;
             // Orb rain and pow get no duration.
             case PowerUpType.PU_MAKE_IT_RAIN:
-                temPU = gameObject.AddComponent<PU_OrbRain>();
-                temPU.Appearance = this;
+                powerUp = gameObject.AddComponent<PU_OrbRain>();
+                powerUp.Appearance = this;
                 break;
             case PowerUpType.PU_POW:
-                temPU = gameObject.AddComponent<PU_Pow>();
-                temPU.Appearance = this;
+                powerUp = gameObject.AddComponent<PU_Pow>();
+                powerUp.Appearance = this;
                 break;
             case PowerUpType.PU_SPEED:
-                temPU = gameObject.AddComponent<PU_Speed>();
-                temPU.Duration = duration;
-                temPU.Appearance = this;
+                powerUp = gameObject.AddComponent<PU_Speed>();
+                powerUp.Duration = duration;
+                powerUp.Appearance = this;
                 break;
             default:
                 Debug.LogError("ERROR WITH TYPE OF POWER UP");
