@@ -56,7 +56,7 @@ public class PU_Clone : PowerUp {
         GameObject go = (GameObject) Instantiate(Resources.Load("PLAYER CLONE"),clonePosition,Quaternion.identity);
         go.GetComponent<PlayerClone>().SpoofPlayerControlEvents = originalPlayer;
 
-        chrono = this.gameObject.AddComponent<Chronometer>();
+        chrono = gameObject.AddComponent<Chronometer>();
         // Time runs in scaled time; at the end DestroyClone(true) sends the player to the clone's
         // spot.
         chrono.Init(Duration,ChronometerMode.SCALED,DestroyClone);
