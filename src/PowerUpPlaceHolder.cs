@@ -44,7 +44,7 @@ public class PowerUpPlaceHolder : Snappable {
         {
             // The upper bound is exclusive, so only the first four types roll randomly.
             PowerUpType puToUse = (PowerUpType)Random.Range(0, 4);
-            ReplaceWithPowerUp(puToUse, 12);
+            ReplaceWithPowerUp(puToUse, GameConstants.PowerUpDuration);
         }
     }
 
