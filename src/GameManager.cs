@@ -220,10 +220,10 @@ public class GameManager : MonoBehaviour {
 				scoreToReport = CurrentScore;
 			}
 
-			MapSection finalSection2 = MapManager.Instance.GetMapSectionForZ ((int)PlayerControl.CachedGridCase.z);
+			MapSection finalSection = MapManager.Instance.GetMapSectionForZ ((int)PlayerControl.CachedGridCase.z);
 
 			if (GoogleAnalyticsV3.instance != null) {
-				GoogleAnalyticsV3.instance.LogEvent ("Endless", "Game Over", finalSection2.name, (long)CurrentSession.Score);
+				GoogleAnalyticsV3.instance.LogEvent ("Endless", "Game Over", finalSection.name, (long)CurrentSession.Score);
 			}
 
 			Analytics.CustomEvent("Game Over Endless", new Dictionary<string, object>
@@ -233,7 +233,7 @@ public class GameManager : MonoBehaviour {
 				{ "UsedContinue",  IsContinuing},
 				{ "RefusedContinue",  refusedContinue},
 				{ "Costume", PlayerControl.Instance.m_Costume.ItemRealId },
-				{ "LastSection", finalSection2.name}
+				{ "LastSection", finalSection.name}
 			});
 
 			if (SocialManager.IsReady) {
@@ -243,15 +243,15 @@ public class GameManager : MonoBehaviour {
 			}
 		} else {
 			
-			MapSection finalSection2 = MapManager.Instance.GetMapSectionForZ ((int)PlayerControl.CachedGridCase.z);
+			MapSection finalSection = MapManager.Instance.GetMapSectionForZ ((int)PlayerControl.CachedGridCase.z);
 
 			if (GoogleAnalyticsV3.instance != null) {
-				GoogleAnalyticsV3.instance.LogEvent ("Tutorial", "Game Over", finalSection2.name, (long)CurrentSession.Score);
+				GoogleAnalyticsV3.instance.LogEvent ("Tutorial", "Game Over", finalSection.name, (long)CurrentSession.Score);
 			}
 
 			Analytics.CustomEvent("Game Over Tutorial", new Dictionary<string, object>
 				{
-					{ "LastSection", finalSection2.name}
+					{ "LastSection", finalSection.name}
 				});
 
 			FXManager.Instance.HideFeedbackText ();
