@@ -111,11 +111,11 @@ public class LanguageManager : MonoBehaviour
 
 			// The matching scan can find the text itself first, copying its own empty id; the call
 			// after the loop then gives it a new GUID.
-			foreach(LocalizedText local2 in LocalizableTexts)
+			foreach(LocalizedText other in LocalizableTexts)
 			{
-				if(string.Equals(local.DefaultValue, local2.DefaultValue))
+				if(string.Equals(local.DefaultValue, other.DefaultValue))
 				{
-					local.AttributeUniqueId(local2.UniqueId);
+					local.AttributeUniqueId(other.UniqueId);
 					break;
 				}
 			}

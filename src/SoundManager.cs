@@ -98,11 +98,11 @@ public class SoundManager : MonoBehaviour {
             return;
         // The volume is changed only for this one call and restored afterwards, so later sounds
         // play at the earlier level.
-        float temp = MenuSoundAudioSource.volume;
+        float previousVolume = MenuSoundAudioSource.volume;
         MenuSoundAudioSource.volume = volume;
         if( MenuSoundAudioSource != null && clip != null )
             MenuSoundAudioSource.PlayOneShot( clip );
-        MenuSoundAudioSource.volume = temp;
+        MenuSoundAudioSource.volume = previousVolume;
     }
     #endregion
 
