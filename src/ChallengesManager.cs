@@ -222,7 +222,7 @@ public class ChallengesManager : MonoBehaviour
 	/// </summary>
 	public void Listen(Challenge challenge, EventType type, EventAction action)
 	{
-		int listenerID = EventManager.Instance.Listen(type, action);
+		EventManager.Instance.Listen(type, action);
 
 		if(!challengesListeners.ContainsKey(challenge))
 		{
@@ -288,9 +288,7 @@ public class ChallengesManager : MonoBehaviour
 		ChallengeType cT = challengeTypeList[i];
 
 		// create it
-		Challenge c = ChallengeFactory.CreateNewChallenge(cT, level);
-
-		return c;
+		return ChallengeFactory.CreateNewChallenge(cT, level);
 	}
 
     /// <summary>

@@ -11,9 +11,7 @@ public class Config : AWSManager.AWSResult
 	public double param_float;
     
     public string SaveToJsonString(){
-        string content = JsonUtility.ToJson(this);
-        
-        return content;
+        return JsonUtility.ToJson(this);
     }
 
     /// <summary>

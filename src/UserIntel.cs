@@ -178,8 +178,7 @@ public class UserIntel : MonoBehaviour {
     
             if( PlayerPrefs.HasKey( Key_NumberOfSessions ) )
             {
-                int a = PlayerPrefs.GetInt( Key_NumberOfSessions, 0);
-                return a;
+                return PlayerPrefs.GetInt( Key_NumberOfSessions, 0);
             }
             else
                 return 0;
@@ -197,8 +196,7 @@ public class UserIntel : MonoBehaviour {
     public float TotalTimeSpent
     {
         get{
-            float a = PlayerPrefs.GetFloat( Key_TotalTimeSpent, 0);
-            return a;
+            return PlayerPrefs.GetFloat( Key_TotalTimeSpent, 0);
         }
     }
 
@@ -209,8 +207,7 @@ public class UserIntel : MonoBehaviour {
             float sessions = SessionCount;
             // With zero sessions this is float division by zero and gives NaN or infinity rather
             // than throwing.
-            float average = totalTime / sessions;
-            return average;
+            return totalTime / sessions;
         }
     }
     #endregion
