@@ -33,11 +33,11 @@ public class C_KillXEnnemiesInLessThanTSeconds : Challenge
         ChallengesManager.Instance.Listen(this, EventType.KILL_ENEMY, OnKill);
     }
 
-    public Challenge Config(int scoreToEarn, float timeOffset)
+    public Challenge Config(int nbEnemiesToKillToWin, float timeOffset)
     {
         // The queue is created only here, so Config must run before Reset or any kill.
         this.killingWindow = new Queue<float>();
-        this.nbEnemiesToKillToWin = scoreToEarn;
+        this.nbEnemiesToKillToWin = nbEnemiesToKillToWin;
         this.timeOffset = timeOffset;
         return this;
     }
@@ -62,10 +62,10 @@ public class C_KillXEnnemiesInLessThanTSeconds : Challenge
     {
         // Removes kills older than timeOffset. Example: with a 5 s window and kills at 1, 3 and 7
         // s, the kill at 1 s is dropped at 7 s, leaving 2.
-        while (this.killingWindow.Count > 0 && currentTime - this.killingWindow.Peek() > timeOffset)
+        while (killingWindow.Count > 0 && currentTime - killingWindow.Peek() > timeOffset)
         {
             sum--;
-            this.killingWindow.Dequeue();
+            killingWindow.Dequeue();
         }
     }
 
