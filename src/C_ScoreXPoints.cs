@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Adds up points_scored from every SCORE event until the total reaches the goal.
+/// Adds up point_scored from every SCORE event until the total reaches the goal.
 /// </summary>
 [Serializable]
 public class C_ScoreXPoints : Challenge

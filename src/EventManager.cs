@@ -124,7 +124,8 @@ public class EventManager : MonoBehaviour {
 		if (!eventMapping.ContainsKey (type)) return;
 
 		// A Forget called from inside a listener still lets the remaining listeners of the current
-		// dispatch run, and the action may fire once more if no FireEvent happens in between.
+		// dispatch run, the forgotten action among them; the removal is applied when the next
+		// FireEvent starts.
 		MarkActionToRemove (type, action);
 	}
 

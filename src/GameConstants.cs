@@ -122,10 +122,9 @@ public class GameConstants : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Known packs come first, then "orb_N" or "orbs_N" codes. "orb_250" yields 250. An "orbs_"
-	/// code also contains "orb_", so the first branch catches it; removing "orb_" from "orbs_300"
-	/// leaves "s300", which fails to parse and returns 0. Case is not ignored here, and anything
-	/// else returns 0.
+	/// Known packs come first, then "orb_N" or "orbs_N" codes: "orb_250" yields 250 and "orbs_300"
+	/// (which does not contain "orb_") yields 300. Case is not ignored here, and anything else
+	/// returns 0.
 	/// </summary>
 	public static int GetRewardOrbAmount(string code)
 	{

@@ -102,7 +102,8 @@ public class TimeManager : MonoBehaviour {
     {
         get{
             // Stepping 1 to Count-1 places never lands on the same clip twice in a row when there
-            // are two or more clips; with one clip the step is 0 and that clip repeats.
+            // are two or more clips; with one clip Range(1, 1) gives 1, the index wraps back to 0
+            // and that clip repeats.
             index += Random.Range( 1, m_SlowMoSoundEffects.Count );
             index %= m_SlowMoSoundEffects.Count;
             return m_SlowMoSoundEffects[index];

@@ -15,7 +15,7 @@ public class TutoEndZone : MonoBehaviour
             if(PlayerPrefs.GetInt("TutoDone",-1) != 1)
                 UserCollection.Instance.AddMoney(500);
             PlayerPrefs.SetInt("TutoDone", 1);
-            // Screen 12 is shown after a 0.5 second delay before the gameplay scene loads.
+            // The loading screen is shown after a 0.5 second delay before the gameplay scene loads.
             Invoke("loadNextLevel", 0.5f);
 
             // Logging the event to google analytics & Unity Analytics 
