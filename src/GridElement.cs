@@ -39,11 +39,11 @@ public class GridElement : MonoBehaviour
         return new Vector3(x * (int)CaseScale.x, y * (int)CaseScale.y, z * (int)CaseScale.z);
     }
 
-    public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 gridCase)
+    public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 realWorldPosition)
     {
         // Truncates toward zero, so negative positions round up, unlike CurrentGridCase, which
         // rounds; 13.5 gives case 1 here, while CurrentGridCase gives 2.
-        return new Vector3((int)(gridCase.x * CaseScaleInv.x), (int)(gridCase.y * CaseScaleInv.y), (int)(gridCase.z * CaseScaleInv.z));
+        return new Vector3((int)(realWorldPosition.x * CaseScaleInv.x), (int)(realWorldPosition.y * CaseScaleInv.y), (int)(realWorldPosition.z * CaseScaleInv.z));
     }
 
     protected Vector3 currentPos;

@@ -277,7 +277,7 @@ public class MapSection : Snappable
 			{
 				// OccupiedCases appear to be in global grid z; subtracting the section offset
 				// makes them local.
-				Vector3 gridCoordinates = new Vector3 (f.x, f.y, f.z - (int)GlobalMapOffset / GridElement.CaseScale.z);
+				Vector3 gridCoordinates = new Vector3 (f.x, f.y, f.z - GlobalMapOffset / GridElement.CaseScale.z);
 
 
 				// Cells before the section's start or at or past SectionLength are skipped.
@@ -313,7 +313,7 @@ public class MapSection : Snappable
 
 
 			Vector3 gridCoordinates = breakable.CurrentGridCase;
-			gridCoordinates.z -= (int)GlobalMapOffset / GridElement.CaseScale.z;
+			gridCoordinates.z -= GlobalMapOffset / GridElement.CaseScale.z;
 
 			if (gridCoordinates.x < -AmplitudeX / 2 || gridCoordinates.x > AmplitudeX / 2 || gridCoordinates.z < 0 || gridCoordinates.z >= this.SectionLength)
 			{
@@ -503,11 +503,11 @@ public class MapSection : Snappable
 			zMax = m_GroundLayoutToBuild.rows [i].cells.Length;
             for (int j = 0; j < zMax; j++)
             {
-                GroundType cas = m_GroundLayoutToBuild.rows[i].cells[j];
+                GroundType cell = m_GroundLayoutToBuild.rows[i].cells[j];
 				Vector3 block_Corner = new Vector3((-xMax / 2 + i) * GridElement.CaseScale.x, -GridElement.CaseScale.y, this.transform.position.z + j * GridElement.CaseScale.z);
 
                 GameObject go;
-                switch (cas)
+                switch (cell)
                 {
                     case GroundType.G:
 					
