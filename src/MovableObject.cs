@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -318,30 +317,28 @@ public class MovableObject : Interactable
                     dY = Vector2.Dot(secondMovement, mapIncline);
                     absdX = Mathf.Abs(dX);
                     absdY = Mathf.Abs(dY);
-                    int tmp;
                     if (absdX > absdY)
                     {
                         if (dX > 0)
                         {
-                            tmp = 1;
+                            repeat = 1;
                         }
                         else
                         {
-                            tmp = 2;
+                            repeat = 2;
                         }
                     }
                     else
                     {
                         if (dY > 0)
                         {
-                            tmp = 3;
+                            repeat = 3;
                         }
                         else
                         {
-                            tmp = 4;
+                            repeat = 4;
                         }
                     }
-                    repeat = tmp;
                 }
                 else if (dashingAllowed && !m_DashReady && IsDashCompatible(currentCaseType) && differentTouch && !IsConfused && !IsSlowedDown)
                 {
@@ -513,44 +510,36 @@ public class MovableObject : Interactable
 
     public void MoveForward()
     {
-        Vector3 vector = new Vector3(0, 0, 1);
-        TryMoveToCaseRelative(vector);
+        TryMoveToCaseRelative(new Vector3(0, 0, 1));
     }
     public void MoveBackward()
     {
-        Vector3 vector = new Vector3(0, 0, -1);
-        TryMoveToCaseRelative(vector);
+        TryMoveToCaseRelative(new Vector3(0, 0, -1));
     }
     public void MoveLeft()
     {
-        Vector3 vector = new Vector3(-1, 0, 0);
-        TryMoveToCaseRelative(vector);
+        TryMoveToCaseRelative(new Vector3(-1, 0, 0));
     }
     public void MoveRight()
     {
-        Vector3 vector = new Vector3(1, 0, 0);
-        TryMoveToCaseRelative(vector);
+        TryMoveToCaseRelative(new Vector3(1, 0, 0));
     }
 
     public void DashForward()
     {
-        Vector3 vector = new Vector3(0, 0, 1);
-        TryDashToCaseRelative(vector);
+        TryDashToCaseRelative(new Vector3(0, 0, 1));
     }
     public void DashBackward()
     {
-        Vector3 vector = new Vector3(0, 0, -1);
-        TryDashToCaseRelative(vector);
+        TryDashToCaseRelative(new Vector3(0, 0, -1));
     }
     public void DashLeft()
     {
-        Vector3 vector = new Vector3(-1, 0, 0);
-        TryDashToCaseRelative(vector);
+        TryDashToCaseRelative(new Vector3(-1, 0, 0));
     }
     public void DashRight()
     {
-        Vector3 vector = new Vector3(1, 0, 0);
-        TryDashToCaseRelative(vector);
+        TryDashToCaseRelative(new Vector3(1, 0, 0));
     }
 
     public int RotateTowards(Vector3 t)
@@ -597,7 +586,7 @@ public class MovableObject : Interactable
             duration = this.MovementAnimationDuration * MovementMultiplier * 0.8f;
         }
 
-        return LeanTween.rotateY(m_SelfGameObject, yAngle, duration).setOnComplete(new Action(UpdateFOV)).id;
+        return LeanTween.rotateY(m_SelfGameObject, yAngle, duration).setOnComplete(UpdateFOV).id;
     }
 
     public virtual void ApplyMovementDirection(MovementDirection movement)
