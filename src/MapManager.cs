@@ -118,7 +118,7 @@ public class MapManager : MonoBehaviour {
 	/// </summary>
 	public List<Interactable> GetMovablesOnTrajectory(Vector3 start, Vector3 end) {
 
-		List<Interactable> THelist = new List<Interactable>();
+		List<Interactable> movables = new List<Interactable>();
 
 		Vector3 pos = start;
 
@@ -128,24 +128,22 @@ public class MapManager : MonoBehaviour {
 		if(diffX != 0) {
 			for (int i = 0; i != diffX; i += diffX / Mathf.Abs(diffX)) {
 				Vector3 posTemp = pos + new Vector3(i,0,0);
-				Interactable mo = null;
-				mo = MapManager.Instance.GetMovableOnCase(posTemp);
-				if(mo != null) {
-					THelist.Add(mo);
+				Interactable movable = MapManager.Instance.GetMovableOnCase(posTemp);
+				if(movable != null) {
+					movables.Add(movable);
 				}
 			}
 		} else if(diffZ != 0) {
 			for (int i = 0; i != diffZ; i += diffZ / Mathf.Abs(diffZ)) {
 				Vector3 posTemp = pos + new Vector3(0,0,i);
-				Interactable mo = null;
-				mo = MapManager.Instance.GetMovableOnCase(posTemp);
-				if(mo != null) {
-					THelist.Add(mo);
+				Interactable movable = MapManager.Instance.GetMovableOnCase(posTemp);
+				if(movable != null) {
+					movables.Add(movable);
 				}
 			}
 		}
 
-		return THelist;
+		return movables;
 	}
 	public Interactable GetMovableOnCase(Vector3 t) {
 		return GetMovableOnCase((int)t.x, (int)t.y, (int)t.z, false);
@@ -246,17 +244,17 @@ public class MapManager : MonoBehaviour {
 			m_CollectionOfSections.InitSpawnPattern();
 
 			// The mission prefab is placed right after the existing sections in world units.
-			GameObject mGO = (GameObject)Instantiate(CurrentMission.gameObject, new Vector3(0,0, CurrentMapLength*GridElement.CaseScale.z), Quaternion.identity);
-			Mission m = mGO.GetComponent<Mission>();
-			mGO.transform.parent = transform;
+			GameObject missionGO = (GameObject)Instantiate(CurrentMission.gameObject, new Vector3(0,0, CurrentMapLength*GridElement.CaseScale.z), Quaternion.identity);
+			Mission mission = missionGO.GetComponent<Mission>();
+			missionGO.transform.parent = transform;
 
-			for (int i = 0; i < m.SectionsInMission.Count; i++) {
-				AddSectionToMap(m.SectionsInMission[i]);
+			for (int i = 0; i < mission.SectionsInMission.Count; i++) {
+				AddSectionToMap(mission.SectionsInMission[i]);
 			}
 
 			// The mission's first section decides the theme, so a mission needs at least one
 			// section; first sections are rebuilt to match it.
-			missionTheme = m.SectionsInMission[0].m_SectionTheme;
+			missionTheme = mission.SectionsInMission[0].m_SectionTheme;
 			foreach (MapSection section in FirstSections) {
 				section.m_SectionTheme = missionTheme;
 				section.BuildGroundFromGroundLayout();
