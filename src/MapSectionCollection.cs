@@ -69,11 +69,11 @@ public class MapSectionCollection : ScriptableObject
 	/// </summary>
 	public string GetBackgroundDecorationName()
 	{
-		SectionType st = this.GetDifficultyForSection(spawnedSections);
+		SectionType difficulty = this.GetDifficultyForSection(spawnedSections);
 
 		string res = BackgroundDecorationNames [Random.Range (0, BackgroundDecorationNames.Length)];
 
-		switch (st) {
+		switch (difficulty) {
 		case SectionType.EASY :
 			
 			break;
@@ -199,8 +199,8 @@ public class MapSectionCollection : ScriptableObject
 
         int r = Random.Range(0, 100);
 
-        int previousStart = 0;
-        int RiverX = 0;
+        int riverOnStart = 0;
+        int riverOnEnd = 0;
 
         chosenDifficulty = GetDifficultyForSection(spawnedSections);
 
@@ -232,36 +232,36 @@ public class MapSectionCollection : ScriptableObject
 
         if (lastSpawned != null)
         {
-            previousStart = lastSpawned.RiverCountOnEnd;
+            riverOnStart = lastSpawned.RiverCountOnEnd;
         }
 
         // The same roll r drives both rules. With 10 and 25, a new river starts on rolls 0 to 9,
         // and an existing one continues on rolls 0 to 24.
-        if (previousStart == 0 && r < StartRiverPercentage)
+        if (riverOnStart == 0 && r < StartRiverPercentage)
         {
-            RiverX = 1;
+            riverOnEnd = 1;
         }
 
-        if (previousStart == 1 && r < ContinueRiverPercentage)
+        if (riverOnStart == 1 && r < ContinueRiverPercentage)
         {
-            RiverX = 1;
+            riverOnEnd = 1;
         }
 
-        List<MapSection> Item;
+        List<MapSection> sectionsOfDifficulty;
 
         switch (chosenDifficulty)
         {
             case SectionType.EASY:
-                Item = EASY;
+                sectionsOfDifficulty = EASY;
                 break;
             case SectionType.MEDIUM:
-                Item = MEDIUM;
+                sectionsOfDifficulty = MEDIUM;
                 break;
             case SectionType.HARD:
-                Item = HARD;
+                sectionsOfDifficulty = HARD;
                 break;
             case SectionType.EXTREME:
-                Item = EXTREME;
+                sectionsOfDifficulty = EXTREME;
                 break;
             default:
                 Debug.LogError("ERROR");
@@ -270,13 +270,13 @@ public class MapSectionCollection : ScriptableObject
 
         List<MapSection> candidates = new List<MapSection>();
 
-        foreach (MapSection w in Item)
+        foreach (MapSection section in sectionsOfDifficulty)
         {
             // A section is only a candidate when its river count at the start matches the previous
             // section's end, which keeps rivers continuous across pieces.
-            if (w.RiverCountOnStart == previousStart && w.RiverCountOnEnd == RiverX)
+            if (section.RiverCountOnStart == riverOnStart && section.RiverCountOnEnd == riverOnEnd)
             {
-                candidates.Add(w);
+                candidates.Add(section);
             }
         }
 
@@ -291,7 +291,7 @@ public class MapSectionCollection : ScriptableObject
 
         }
 
-		Debug.LogError("No candidate found with theses criterias : difficulty " + chosenDifficulty.ToString() + " riverOnStart " + previousStart + " riverOnEnd " + RiverX);
+		Debug.LogError("No candidate found with theses criterias : difficulty " + chosenDifficulty.ToString() + " riverOnStart " + riverOnStart + " riverOnEnd " + riverOnEnd);
         return "UNDEFINED";
     }
 
