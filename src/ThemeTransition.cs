@@ -31,7 +31,7 @@ public class ThemeTransition : MonoBehaviour {
 		EndPS = ThemeManager.Instance.m_ParticleSystems[ThemeEnd];
 
         transitionStartZ = transform.position.z;
-        // Band length is 20 cells; with CaseScale.z = 2 it runs from z to z+40.
+        // Band length is 20 cells; with CaseScale.z = 9 it runs from z to z+180.
         transitionEndZ = transitionStartZ + 20 * GridElement.CaseScale.z;
 
         TransitionToTheme();
@@ -41,7 +41,6 @@ public class ThemeTransition : MonoBehaviour {
     }
 
     public void TransitionToTheme() {
-        float _targetIntensity = EndLight.intensity;
         // The end light starts dark and the move handler raises it.
         EndLight.intensity = 0;
         EndLight.gameObject.SetActive(true);
@@ -55,7 +54,7 @@ public class ThemeTransition : MonoBehaviour {
             return;
         }
 		
-        // Example: a destination 10 units into a 40-unit band gives progress 0.25.
+        // Example: a destination 45 units into a 180-unit band gives progress 0.25.
         float progress = (destinationRealWorld.z - transitionStartZ) / (transitionEndZ - transitionStartZ);
         progress = Mathf.Clamp01(progress);
 
@@ -103,20 +102,20 @@ public class ThemeTransition : MonoBehaviour {
     }
 
 
-    public void updateCurrentLight(float i) {
-        StartLight.intensity = i;
+    public void updateCurrentLight(float intensity) {
+        StartLight.intensity = intensity;
     }
 
-    public void updateNextLight(float i) {
-        EndLight.intensity = i;
+    public void updateNextLight(float intensity) {
+        EndLight.intensity = intensity;
     }
 
-    public void updateCurrentMaterial(Color i) {
-        StartBackground.color = i;
+    public void updateCurrentMaterial(Color color) {
+        StartBackground.color = color;
     }
 
-    public void updateNextMaterial(Color i) {
-        EndBackground.color = i;
+    public void updateNextMaterial(Color color) {
+        EndBackground.color = color;
     }
 
 }
