@@ -76,17 +76,17 @@ public class FollowGameObject : MonoBehaviour
     /// <summary>
     /// Unsubscribes from the previous target first so two movables never drive the camera at once.
     /// </summary>
-    public void StartFollowingMovable(MovableObject m)
+    public void StartFollowingMovable(MovableObject movable)
     {
         if (CurrentlyFollowedMovable != null)
             CurrentlyFollowedMovable.OnMovableAboutToMove -= SetTarget;
 
-        Vector3 pos = m.transform.position;
+        Vector3 pos = movable.transform.position;
         pos.x = Mathf.Clamp(pos.x, FollowXBoundaries.x, FollowXBoundaries.y);
         // The offset uses the clamped position, matching the clamping done in SetTarget, so no
         // jump occurs when following begins.
         Offset = pos - transform.position;
-        m.OnMovableAboutToMove += SetTarget;
-        CurrentlyFollowedMovable = m;
+        movable.OnMovableAboutToMove += SetTarget;
+        CurrentlyFollowedMovable = movable;
     }
 }

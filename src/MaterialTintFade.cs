@@ -10,7 +10,7 @@ public class MaterialTintFade : MonoBehaviour {
 	public float FadeDuration = .5f;
 
 	public List<Color> FadeColors = new List<Color>();
-	private int currentColor;
+	private int colorIndex;
 
 
 
@@ -20,14 +20,14 @@ public class MaterialTintFade : MonoBehaviour {
 
 	public void FadeToNextColor()
 	{
-		Color a = MaterialToModify.color;
-		Color b = FadeColors[currentColor];
-		currentColor ++;
+		Color from = MaterialToModify.color;
+		Color to = FadeColors[colorIndex];
+		colorIndex ++;
 		// Wraps back to the first colour after the last one.
-		if (currentColor > FadeColors.Count - 1)
-			currentColor = 0;
+		if (colorIndex > FadeColors.Count - 1)
+			colorIndex = 0;
 		
-		LeanTween.value (gameObject, updateMaterial, a, b, FadeDuration).setOnComplete (FadeToNextColor);
+		LeanTween.value (gameObject, updateMaterial, from, to, FadeDuration).setOnComplete (FadeToNextColor);
 	}
 
 	public void updateMaterial(Color c)

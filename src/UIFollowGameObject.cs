@@ -14,7 +14,7 @@ public class UIFollowGameObject : MonoBehaviour {
     public bool FollowGameObject = false;
 
     Vector3             screenPos;
-    Vector2             res;
+    Vector2             localPoint;
 
     public Camera OverrideMainCamera;
     #region UNITY_CALLBACKS
@@ -39,14 +39,14 @@ public class UIFollowGameObject : MonoBehaviour {
         if( OverrideMainCamera != null )
         {
             screenPos = OverrideMainCamera.WorldToScreenPoint( TransformToFollow.position );
-            RectTransformUtility.ScreenPointToLocalPointInRectangle( PanelRect, screenPos, OverrideMainCamera, out res );
+            RectTransformUtility.ScreenPointToLocalPointInRectangle( PanelRect, screenPos, OverrideMainCamera, out localPoint );
         } 
         else 
         {
             screenPos = Camera.main.WorldToScreenPoint( TransformToFollow.position );
-            RectTransformUtility.ScreenPointToLocalPointInRectangle( PanelRect, screenPos, Camera.main, out res );
+            RectTransformUtility.ScreenPointToLocalPointInRectangle( PanelRect, screenPos, Camera.main, out localPoint );
         }
-        transform.localPosition = res;
+        transform.localPosition = localPoint;
     }
 
     #endregion
