@@ -18,7 +18,7 @@ public class BackgroundSceneLoader : MonoBehaviour {
 			GameConstants.InTutorial = true;
 			// Logged only when the Google Analytics instance exists.
 			if(GoogleAnalyticsV3.instance != null) GoogleAnalyticsV3.instance.LogEvent("Tuto", "Starting Tuto", string.Empty, 1);
-			UnityEngine.Analytics.Analytics.CustomEvent ("Starting Tuto", (new System.Collections.Generic.Dictionary<string, object> ()));
+			UnityEngine.Analytics.Analytics.CustomEvent ("Starting Tuto", new Dictionary<string, object> ());
 			SceneManager.LoadScene ("Gameplay_Mission",LoadSceneMode.Single);
 		} else {
 			GameConstants.InTutorial = false;

@@ -4,9 +4,9 @@ using UnityEngine;
 public class PlayerControl : MovableObject
 {
 	public delegate void PlayerMovedEvent();
-	public static event PlayerControl.PlayerMovedEvent OnPlayerMovement;
+	public static event PlayerMovedEvent OnPlayerMovement;
 
-	public UnityEngine.AudioClip m_KillingEnemySound;
+	public AudioClip m_KillingEnemySound;
 
 
 	public TE_PlayerMovesEvent playerMovesEvent;
