@@ -1627,10 +1627,8 @@ public class MovableObject : Interactable
     {
         List<PathNode> open = new List<PathNode>();
         List<PathNode> closed = new List<PathNode>();
-        PathNode destination;
-        PathNode root;
-        destination = new PathNode(null, x, y, z, null);
-        root = new PathNode(null, (int)this.CurrentGridCase.x, (int)this.CurrentGridCase.y, (int)this.CurrentGridCase.z, destination);
+        PathNode destination = new PathNode(null, x, y, z, null);
+        PathNode root = new PathNode(null, (int)this.CurrentGridCase.x, (int)this.CurrentGridCase.y, (int)this.CurrentGridCase.z, destination);
 
         if (destination == root)
         {
@@ -1654,23 +1652,22 @@ public class MovableObject : Interactable
             Debug.LogError(this.name + " NO PATH FOUND");
             return null;
         }
-        PathNode selfNode;
-        selfNode = open[0];
+        PathNode currentNode = open[0];
 
         for (int i = 0; i < open.Count; i++)
         {
-            if (open[i].CostToReach < selfNode.CostToReach)
+            if (open[i].CostToReach < currentNode.CostToReach)
             {
-                selfNode = open[i];
+                currentNode = open[i];
             }
         }
-        closed.Add(selfNode);
-        open.Remove(selfNode);
-        if (selfNode.Equals(destination))
+        closed.Add(currentNode);
+        open.Remove(currentNode);
+        if (currentNode.Equals(destination))
         {
-            return selfNode.GetFullPathFromNode();
+            return currentNode.GetFullPathFromNode();
         }
-        var reachableNodes = GetReachableNodes(selfNode);
+        var reachableNodes = GetReachableNodes(currentNode);
 
         foreach (var node in reachableNodes)
         {
@@ -1704,9 +1701,9 @@ public class MovableObject : Interactable
 
                 if (storedNode.G_MovementCost > node.G_MovementCost)
                 {
-                    storedNode.Parent = selfNode;
+                    storedNode.Parent = currentNode;
                     // The relaxed cost assumes every step costs 10, the same as one grid move.
-                    storedNode.G_MovementCost = selfNode.G_MovementCost + 10;
+                    storedNode.G_MovementCost = currentNode.G_MovementCost + 10;
                     storedNode.CostToReach = storedNode.G_MovementCost + storedNode.H_HeuristicCost;
                 }
             }
