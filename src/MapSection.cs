@@ -273,11 +273,11 @@ public class MapSection : Snappable
 
 		foreach( SpecialCase c in SpecialCases )
 		{
-			foreach( Vector3 f in c.OccupiedCases)
+			foreach( Vector3 occupiedCase in c.OccupiedCases)
 			{
 				// OccupiedCases appear to be in global grid z; subtracting the section offset
 				// makes them local.
-				Vector3 gridCoordinates = new Vector3 (f.x, f.y, f.z - GlobalMapOffset / GridElement.CaseScale.z);
+				Vector3 gridCoordinates = new Vector3 (occupiedCase.x, occupiedCase.y, occupiedCase.z - GlobalMapOffset / GridElement.CaseScale.z);
 
 
 				// Cells before the section's start or at or past SectionLength are skipped.
@@ -303,7 +303,7 @@ public class MapSection : Snappable
 				}
 				else
 				{
-					Debug.LogWarning("Warning : trying to overwrite casetype : " + m_CachedStaticObstacle[cacheIndex].ToString() + " with " + c.CaseType.ToString() + " pos " + f.ToString() + " index is " + cacheIndex + " with " + AmplitudeX * SectionLength + " cases" );
+					Debug.LogWarning("Warning : trying to overwrite casetype : " + m_CachedStaticObstacle[cacheIndex].ToString() + " with " + c.CaseType.ToString() + " pos " + occupiedCase.ToString() + " index is " + cacheIndex + " with " + AmplitudeX * SectionLength + " cases" );
 				}
 			}
 		}
