@@ -69,7 +69,7 @@ public class MapSectionCollection : ScriptableObject
 	/// </summary>
 	public string GetBackgroundDecorationName()
 	{
-		SectionType difficulty = this.GetDifficultyForSection(spawnedSections);
+		SectionType difficulty = GetDifficultyForSection(spawnedSections);
 
 		string res = BackgroundDecorationNames [Random.Range (0, BackgroundDecorationNames.Length)];
 

@@ -71,7 +71,7 @@ public class MovableCaseSelector : Snappable {
 
 		if(callbackOnValidate != null)
 		{
-			Vector3 caseSelected = this.CurrentGridCase;
+			Vector3 caseSelected = CurrentGridCase;
 			callbackOnValidate((int)caseSelected.x,(int)caseSelected.y,(int)caseSelected.z);
 		}
 	}
